@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a car limited by PowerEngine.EveryCarlimit; it has no behaviour.
+/// </summary>
+public class limitposition : MonoBehaviour {
+}
