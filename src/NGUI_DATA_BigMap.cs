@@ -53,7 +53,7 @@ public class NGUI_DATA_BigMap : MonoBehaviour
 												m_BigLevel [i].transform.FindChild ("Animation/mapLevelButtonAni/Background/Tip-New").gameObject.SetActive (true);
 												m_BigLevel [i].transform.FindChild ("Animation/mapLevelButtonAni").GetComponent<Animation> ().enabled = true;
 												m_BigLevel [i].transform.FindChild ("Animation/mapLevelButtonAni").GetComponent<Animation> ().PlayQueued ("mapLevelButtonAni", QueueMode.PlayNow);
-												saveData.getInstance ().setMaxLevelIsLock (i + 1, 1);
+												saveData.getInstance ().setMaxLevelIsLock (i, 1);
 										}
 								}
 						}

@@ -190,7 +190,7 @@ public class NGUI_PropertiesButton : MonoBehaviour {
         //根据选择的赛车 拿到对应的值
         int selectCarNumber = saveData.getInstance().getSelectCarID();
 
-        int carValue = saveData.getInstance().getCarValue(selectCarNumber);
+        float[] carValue = saveData.getInstance().getCarValue(selectCarNumber);
 
         saveData.getInstance().setApplyCar(selectCarNumber);
 
@@ -378,6 +378,9 @@ public class NGUI_PropertiesButton : MonoBehaviour {
     //按钮变亮逻辑
     private void ButtonBright()
     {
+        UISprite sprite = _btn.GetComponent<UISprite>();
+        m_OriginalAtlas = sprite.atlas;
+        sprite.atlas = m_BrightAtlas;
     }
 
     //恢复按钮拿到原始字符

@@ -20,7 +20,14 @@ public class PowerEngine : MonoBehaviour {
 	public float _steer_max_android = 9f;
 
 	void Awake() {
-		// Copies the inspector Maxspeed into the static before any Start runs; the static is
+		// Once setApplyCar has filled LevelUpValue, the applied car's values replace the inspector's.
+		if (LevelUpValue._myMaxSpeed > 0) {
+			Maxspeed = LevelUpValue._myMaxSpeed;
+			GearRatio[0] = LevelUpValue._mySpeedUp;
+			_steer_min_edit = _steer_min_android = LevelUpValue._myMinSteer;
+			_steer_max_edit = _steer_max_android = LevelUpValue._myMaxSteer;
+		}
+		// Copies Maxspeed into the static before any Start runs; the static is
 		// shared by every PowerEngine.
 		_Maxspeed = Maxspeed;
 	}

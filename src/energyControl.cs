@@ -92,6 +92,8 @@ public class energyControl : MonoBehaviour {
 		// first, so with it the result is 200 × 20 / 100 = 40. A bought fill sets the percentage
 		// to 100. Both purchase flags are cleared once applied.
 		energy_Value = energyNum * initial_danqi_Value / 100;
+		if (PowerEngine.LevelUpValue._myN2OValue > 0)
+			danqi_First_Speed_Up = PowerEngine.LevelUpValue._myN2OValue;
 		power = gameObject.GetComponent<PowerEngine> ();	  //获取引擎
 
         m_energyControl = this;

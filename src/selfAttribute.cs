@@ -54,6 +54,7 @@ public class selfAttribute : MonoBehaviour {
     void Start () {
         game_Mode = gameMode.game_Mode_num;
         circle_maxtime_linshi = new float[3];
+        run_circle = saveData.getInstance().getGameCircle();
         m_selfAttribute = this;
         scalewidth = Screen.width / screenwidth;
         scaleheight = Screen.height / screenheight;
