@@ -34,6 +34,8 @@ namespace UnityEngine {
 			prefabs[prefab.name] = prefab;
 		}
 		public static void Frame () { World.Frame(); }
+		/// <summary>The active objects of the scene, in the order they were made.</summary>
+		public static GameObject[] Scene () { return World.objects.Where(g => g.activeInHierarchy).ToArray(); }
 		/// <summary>mover passes through trigger: OnTriggerEnter on both.</summary>
 		public static void Trigger (GameObject mover, GameObject trigger) {
 			World.SendAll(mover, "OnTriggerEnter", trigger.collider);

@@ -1,0 +1,101 @@
+using System;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The start: builds the scenes (Scenes), loads Cover, then takes one command a line from standard
+/// input until it ends or the game quits. Unity's log goes to standard error.
+/// </summary>
+public static class Program {
+	public static void Main () {
+		Scenes.Start();
+		string line;
+		while (!Host.quit && (line = Console.ReadLine()) != null) {
+			string reply = Commands.Run(line);
+			if (reply != "") Console.WriteLine(reply);
+		}
+	}
+}
+
+/// <summary>What a player and the physics engine would do, one command at a time.</summary>
+public static class Commands {
+	public static string Run (string line) {
+		string[] words = line.Trim().Split(' ');
+		string arg = words.Length > 1 ? line.Trim().Substring(words[0].Length + 1) : "";
+		switch (words[0]) {
+		case "scene": Application.LoadLevel(arg); return "";
+		case "click": return Click(arg);
+		case "press": return Find(arg, go => go.SendMessage("OnPressed"));
+		case "release": return Find(arg, go => go.SendMessage("OnReleased"));
+		case "slide": return Find(words[1], go => go.GetComponent<UIProgressBar>().value = Number(words[2]));
+		case "type": GUI.typed = arg; return "";
+		case "frames":
+			for (int i = int.Parse(arg); i > 0 && !Host.quit; i--) Host.Frame();
+			return "";
+		case "rpm": return Rpm(Number(arg));
+		case "pass": return Find(arg, go => { Player().transform.position = new Vector3(go.transform.position.x, Player().transform.position.y, go.transform.position.z); Host.Trigger(Player(), go); });
+		case "hit": return Find(arg, go => Host.Collide(Player(), go));
+		case "tilt": Host.acceleration = new Vector3(Number(arg), 0, 0); return "";
+		case "axis": Host.axes[words[1]] = Number(words[2]); return "";
+		case "show": return Show();
+		case "": return "";
+		}
+		return "unknown command: " + words[0];
+	}
+
+	static float Number (string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static GameObject Player () { return GameObject.FindWithTag("Player"); }
+
+	static string Find (string name, Action<GameObject> act) {
+		GameObject go = GameObject.Find(name);
+		if (go == null) return "no active object " + name;
+		act(go);
+		return "";
+	}
+
+	// a tap reaches an active object whose collider and button are enabled; else it is an OnGUI button's caption
+	static string Click (string name) {
+		GameObject go = GameObject.Find(name);
+		if (go == null) {
+			GUI.clicked = name;
+			return "";
+		}
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		UIButton button = go.GetComponent<UIButton>();
+		if ((box != null && !box.enabled) || (button != null && !button.enabled)) return name + " takes no tap";
+		go.SendMessage("OnClick");
+		return "";
+	}
+
+	// the wheels turn at rpm; the car's speed follows from the front wheel
+	static string Rpm (float rpm) {
+		GameObject player = Player();
+		if (player == null) return "no player here";
+		WheelCollider[] wheels = player.GetComponentsInChildren<WheelCollider>();
+		foreach (WheelCollider w in wheels) w.rpm = rpm;
+		player.rigidbody.velocity = player.transform.forward * (2 * Mathf.PI * wheels[0].radius * rpm * 60 / 1000 / 3.6f);
+		return "";
+	}
+
+	public static string Show () {
+		StringBuilder screen = new StringBuilder("[" + Application.loadedLevelName + "]\n");
+		foreach (GameObject go in Host.Scene()) {
+			foreach (Component c in go.GetComponents<Component>()) {
+				if (c is UILabel label && label.text != "") screen.AppendLine(go.name + ": " + label.text);
+				else if (c is UISprite sprite && sprite.spriteName != "") screen.AppendLine(go.name + ": <" + sprite.spriteName + ">");
+				else if (c is UIToggle toggle) screen.AppendLine(go.name + ": " + (toggle.value ? "[x]" : "[ ]"));
+				else if (c is UIProgressBar bar) screen.AppendLine(go.name + ": " + bar.value.ToString("F2", CultureInfo.InvariantCulture));
+				else if (c is UITexture texture) screen.AppendLine(go.name + ": fill " + texture.fillAmount.ToString("F2", CultureInfo.InvariantCulture));
+			}
+		}
+		foreach (string drawn in GUI.drawn) screen.AppendLine("gui " + drawn);
+		GameObject player = Player();
+		if (player != null) {
+			selfAttribute self = player.GetComponent<selfAttribute>();
+			screen.AppendLine("player: " + player.GetComponent<PowerEngine>().currentspeed + " km/h, rank " + self.mingCi + ", lap " + (self.circleCount + 1) + "/" + self.run_circle);
+		}
+		return screen.ToString().TrimEnd();
+	}
+}
