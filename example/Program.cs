@@ -83,8 +83,8 @@ public static class Commands {
 		StringBuilder screen = new StringBuilder("[" + Application.loadedLevelName + "]\n");
 		foreach (GameObject go in Host.Scene()) {
 			foreach (Component c in go.GetComponents<Component>()) {
-				if (c is UILabel label && label.text != "") screen.AppendLine(go.name + ": " + label.text);
-				else if (c is UISprite sprite && sprite.spriteName != "") screen.AppendLine(go.name + ": <" + sprite.spriteName + ">");
+				if (c is UILabel label && label.text != "" && label.alpha > 0) screen.AppendLine(go.name + ": " + label.text);
+				else if (c is UISprite sprite && sprite.spriteName != "" && sprite.alpha > 0) screen.AppendLine(go.name + ": <" + sprite.spriteName + ">");
 				else if (c is UIToggle toggle) screen.AppendLine(go.name + ": " + (toggle.value ? "[x]" : "[ ]"));
 				else if (c is UIProgressBar bar) screen.AppendLine(go.name + ": " + bar.value.ToString("F2", CultureInfo.InvariantCulture));
 				else if (c is UITexture texture) screen.AppendLine(go.name + ": fill " + texture.fillAmount.ToString("F2", CultureInfo.InvariantCulture));
