@@ -181,6 +181,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour {
 			float gold = saveData.getInstance().getGolds();
 			gold += 5000;
 			saveData.getInstance().setGlods(gold);
+			saveData.getInstance().setIsBuyEnergy(false);
 			m_propSet[0].GetComponent<UIToggle>().value = false;
 		} else {
 			if(!saveData.getInstance().loseGlods(5000)) {
@@ -200,6 +201,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour {
 			float gold = saveData.getInstance().getGolds();
 			gold += 15000;
 			saveData.getInstance().setGlods(gold);
+			saveData.getInstance().setIsBuyTwoGolds(false);
 			m_propSet[1].GetComponent<UIToggle>().value = false;
 		} else {
 			if(!saveData.getInstance().loseGlods(15000)) {
@@ -219,6 +221,7 @@ public class NGUI_DATA_CarFactory : MonoBehaviour {
 			float gold = saveData.getInstance().getGolds();
 			gold += 10000;
 			saveData.getInstance().setGlods(gold);
+			saveData.getInstance().setIsBuyTwoEnergy(false);
 			m_propSet[2].GetComponent<UIToggle>().value = false;
 		} else {
 			if(!saveData.getInstance().loseGlods(10000)) {
