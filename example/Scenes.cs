@@ -25,7 +25,9 @@ public static class Scenes {
 	static void Build (string scene) {
 		Obj("GameManager", null, "mangercontrol").AddComponent<gameMode>();
 		audiocontrol sound = Obj("AudioControl").AddComponent<audiocontrol>();
+		// the UI's colliders stand well away from the track, as an NGUI root does
 		Transform root = Obj("UI Root").transform;
+		root.position = new Vector3(0, -1000, 0);
 		NGUI_ButtonClick click = root.gameObject.AddComponent<NGUI_ButtonClick>();
 		switch (scene) {
 		case "Cover":
@@ -277,7 +279,7 @@ public static class Scenes {
 		}
 
 		// the countdown, with a root of its own
-		GameObject mask = Obj("CameraMask", null, "cameramask");
+		GameObject mask = Obj("CameraMask", root, "cameramask");
 		mask.AddComponent<UISprite>().spriteName = "mask";
 		mask.AddComponent<BoxCollider>();
 		Tween<TweenAlpha>(mask);

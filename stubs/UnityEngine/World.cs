@@ -41,7 +41,7 @@ namespace UnityEngine {
 			World.SendAll(mover, "OnTriggerEnter", trigger.collider);
 			World.SendAll(trigger, "OnTriggerEnter", mover.collider);
 		}
-		/// <summary>a hits b: OnCollisionEnter on both now, OnCollisionExit in the next frame.</summary>
+		/// <summary>a hits b: OnCollisionEnter on both now, OnCollisionExit at the end of the next frame.</summary>
 		public static void Collide (GameObject a, GameObject b) {
 			World.SendAll(a, "OnCollisionEnter", new Collision(b.collider));
 			World.SendAll(b, "OnCollisionEnter", new Collision(a.collider));
@@ -150,11 +150,6 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Running())
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Send(b, "Start", null); }
 			if (Time.timeScale > 0) Each("FixedUpdate");
-			foreach (Tuple<GameObject, GameObject> e in exits.ToArray()) {
-				if (e.Item1) SendAll(e.Item1, "OnCollisionExit", new Collision(e.Item2.collider));
-				if (e.Item2) SendAll(e.Item2, "OnCollisionExit", new Collision(e.Item1.collider));
-			}
-			exits.Clear();
 			Each("Update");
 			while (invokes.TryPeek(out Tuple<MonoBehaviour, string> call, out Tuple<double, long> due) && due.Item1 <= Time.now + 1e-6) {
 				invokes.Dequeue();
@@ -165,6 +160,11 @@ namespace UnityEngine {
 			GUI.BeginPass();
 			Each("OnGUI");
 			GUI.EndPass();
+			foreach (Tuple<GameObject, GameObject> e in exits.ToArray()) {
+				if (e.Item1) SendAll(e.Item1, "OnCollisionExit", new Collision(e.Item2.collider));
+				if (e.Item2) SendAll(e.Item2, "OnCollisionExit", new Collision(e.Item1.collider));
+			}
+			exits.Clear();
 			foreach (Tuple<Object, double> d in destroys.ToArray())
 				if (d.Item2 <= Time.now + 1e-6) { destroys.Remove(d); if (d.Item1) DestroyNow(d.Item1); }
 		}
