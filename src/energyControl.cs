@@ -233,13 +233,13 @@ public class energyControl : MonoBehaviour {
         if (PowerEngine.isDrifting)
         {       // 状态为漂移时
 
-            // Every whole unit of drift distance adds 0.25 fuel, capped at 100. driftCount is the
+            // Every whole unit of drift distance adds 0.25 fuel, capped at energyNum. driftCount is the
             // next threshold and restarts at 1 when drifting stops.
             if (PowerEngine.driftdistance >= 1 * driftCount)
             {           // 漂移距离，累计增加氮气条氮气值
                 energy_Value += danqi_shouji_Piaoyi_Value;
-                if (energy_Value > 100)         //若氮气值超过氮气条最大值，则修改为最大值
-                    energy_Value = 100;
+                if (energy_Value > energyNum)         //若氮气值超过氮气条最大值，则修改为最大值
+                    energy_Value = energyNum;
 
                 driftCount++;
             }
