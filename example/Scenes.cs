@@ -203,10 +203,11 @@ public static class Scenes {
 		Box(Obj("Road", null, "road"), new Vector3(60, -0.5f, 70), new Vector3(400, 1, 600), false).layer = LayerMask.NameToLayer("road");
 		Box(Obj("Wall-Left", null, "leftSide"), new Vector3(-10, 1, 50), new Vector3(1, 4, 200), false).layer = LayerMask.NameToLayer("colliderside");
 		Box(Obj("Wall-Right", null, "rightSide"), new Vector3(10, 1, 50), new Vector3(1, 4, 200), false).layer = LayerMask.NameToLayer("colliderside");
-		Vector3[] points = { new Vector3(0, 0, 20), new Vector3(0, 0, 120), new Vector3(60, 0, 200), new Vector3(120, 0, 120), new Vector3(120, 0, 20), new Vector3(60, 0, -60) };
+		// the path's loop closes far from the grid: the AI cars look for their next cube from there
+		Vector3[] points = { new Vector3(0, 0, 120), new Vector3(60, 0, 200), new Vector3(120, 0, 120), new Vector3(120, 0, 20), new Vector3(120, 0, -140), new Vector3(0, 0, 20) };
 		for (int i = 0; i < 3; i++)
-			Box(Obj("Cpoint_" + (i + 1), null, "jiedian"), points[i * 2] + Vector3.up * 5, new Vector3(30, 10, 6), true).AddComponent<count>().a = i + 1;
-		Box(Obj("Energy-Yellow", null, "energy_Yellow"), new Vector3(0, 1, 12), Vector3.one, true);
+			Box(Obj("Cpoint_" + (i + 1), null, "jiedian"), points[(i * 2 + 5) % 6] + Vector3.up * 5, new Vector3(30, 10, 6), true).AddComponent<count>().a = i + 1;
+		Box(Obj("Energy-Yellow", null, "energy_Yellow"), new Vector3(0, 1, 30), Vector3.one, true);
 		Box(Obj("Energy-Blue", null, "energy_Blue"), new Vector3(60, 1, 190), Vector3.one, true);
 		Box(Obj("SpeedPad", null, "jiasudai"), new Vector3(0, 0, 60), new Vector3(6, 1, 4), true);
 		Box(Obj("Gold", null, "gold"), new Vector3(0, 1, 80), Vector3.one, true);
@@ -228,8 +229,8 @@ public static class Scenes {
 		cam.AddComponent<SmoothFollow>();
 		Obj("Skidmarks").AddComponent<Skidmarks>();
 
-		// the player's car and five AI cars
-		GameObject player = Car("Player", "Player", "player", Vector3.zero);
+		// the player's car on the front of the grid, five AI cars behind it
+		GameObject player = Car("Player", "Player", "player", new Vector3(0, 0, 15));
 		WheelCollider[] wheels = player.GetComponentsInChildren<WheelCollider>();
 		PowerEngine engine = player.AddComponent<PowerEngine>();
 		engine.Wheel_Front = new[] { wheels[0], wheels[1] };
@@ -254,12 +255,13 @@ public static class Scenes {
 		energy.yellowMaterial = new Material { name = "yellow" };
 		energy.blueMaterial = new Material { name = "blue" };
 		player.GetComponent<selfAttribute>().goldClip = new AudioClip { name = "gold", length = 1 };
+		player.GetComponent<selfAttribute>().mingCi = 1;
 		player.AddComponent<changeSpeed>();
 		for (int k = 1; k <= 5; k++) {
-			GameObject car = Car("AI_" + k, "AI", "npc", new Vector3(k % 2 == 0 ? 4 : -4, 0, 17 - 2 * k));
+			GameObject car = Car("AI_" + k, "AI", "npc", new Vector3(k % 2 == 0 ? 4 : -4, 0, 15 - 2 * k));
 			WheelCollider[] w = car.GetComponentsInChildren<WheelCollider>();
 			AI_power ai = car.AddComponent<AI_power>();
-			ai.mingci = k;
+			ai.mingci = k + 1;
 			ai.carPath = 1;
 			ai.mass = car.transform.FindChild("mass");
 			ai.frontwheel1 = w[0]; ai.frontwheel2 = w[1]; ai.frontwheel3 = w[2]; ai.frontwheel4 = w[3];

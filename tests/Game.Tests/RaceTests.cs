@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -58,7 +60,7 @@ public class RaceTests {
 		Play.Go();
 		Play.Do("pass Energy-Yellow", "rpm 1300", "press Button-Right", "frames 2", "click Button-Shift", "frames 2", "pass Gold", "frames 2");
 		Assert.True(PowerEngine.isDrifting);
-		Assert.Equal(68f, PowerEngine.driftdistance, 3);
+		Assert.Equal(50f, PowerEngine.driftdistance, 3);
 		Assert.Equal(103.68f, Engine.Wheel_Front[0].steerAngle, 2);
 		Assert.True(Play.Player.GetComponentsInChildren<skidmarksetup>()[0].skidmarkvalue >= 0);
 	}
@@ -84,7 +86,7 @@ public class RaceTests {
 		Play.Race("Button-ModeSpeed");
 		Play.Go();
 		Play.Do("pass Energy-Yellow", "frames 10");
-		Assert.Equal("2", Text("Label-Rank"));
+		Assert.Equal("3", Text("Label-Rank"));
 		Play.Do("pass Cpoint_1", "frames 1");
 		Assert.Equal("lap1", Play.Get<Renderer>("LapSign").material.name);
 		Play.Do("pass Cpoint_3", "pass Cpoint_1", "frames 1");
@@ -107,9 +109,9 @@ public class RaceTests {
 		Assert.Equal(31, ai.waypoints.Count);
 		Assert.Same(Play.Get<Path_SP>("Waypoints").ListCube, ai.waypoints);
 		Play.Go();
-		Assert.Equal(176, ai.Max_speed);
-		Assert.Equal(new Vector3(-4, 0, 15), ai.transform.position);
-		Play.Do("frames 300");
+		Assert.Equal(170, ai.Max_speed);
+		Assert.Equal(new Vector3(-4, 0, 13), ai.transform.position);
+		Play.Do("frames 450");
 		Assert.Contains(ai.waypoints, cube => Vector3.Distance(cube.transform.position + Vector3.up, ai.transform.position) < 0.01f);
 	}
 
@@ -118,7 +120,7 @@ public class RaceTests {
 		Play.Race("Button-ModeSpeed");
 		Play.Go();
 		Assert.Equal("3", Text("Label-TargetSpeed"));
-		Play.Do("pass Cpoint_1", "pass Cpoint_2", "pass Cpoint_3", "pass Cpoint_1", "frames 3");
+		Play.Do("pass Cpoint_1", "pass Cpoint_2", "pass Cpoint_3", "frames 10", "pass Cpoint_1", "frames 3");
 		Assert.Equal(6, Self.mingCi);
 		Assert.True(gameMode.getInstance().isGameOver);
 		Assert.False(gameMode.getInstance().isVictory());
@@ -135,7 +137,7 @@ public class RaceTests {
 			"pass Cpoint_3", "pass Cpoint_1", "frames 30");
 		Assert.True(gameMode.getInstance().isVictory());
 		Assert.True(Shown("Victory"));
-		Assert.Equal("197", Text("Label-Meters"));
+		Assert.Equal("180", Text("Label-Meters"));
 		Assert.Equal("1600", Text("Label-Award"));
 		Assert.Equal(11600f, saveData.getInstance().getGolds());
 		Assert.Equal(1, saveData.getInstance().getIsLevelLock()[1, 0]);
@@ -317,19 +319,41 @@ public class RaceTests {
 
 	// ---- modes and settlement ----
 
+	// each mode's win and loss, level by level: 1 speed race, 3 elimination, 4 drift, 5 guard
+	[Theory]
+	[InlineData(1, "pass Cpoint_1;pass Cpoint_2;pass Cpoint_3;pass Cpoint_1;frames 2", true)]
+	[InlineData(3, "pass Cpoint_1;pass Cpoint_2;pass Cpoint_3;pass Cpoint_1;frames 2", true)]
+	[InlineData(3, "pass Cpoint_3;frames 1500", false)]
+	[InlineData(4, "pass Cpoint_1;pass Cpoint_2;pass Cpoint_3;pass Cpoint_1;frames 2", false)]
+	[InlineData(5, "pass Cpoint_1;pass Cpoint_2;pass Cpoint_3;pass Cpoint_1;frames 2", true)]
+	[InlineData(5, "pass Cpoint_3;frames 10", false)]
+	public void EachModeIsWonOrLostByItsRule (int level, string commands, bool won) {
+		Play.Fresh();
+		Play.Do("click Button-Start", "frames 1");
+		gameMode.getInstance().readXml(level);
+		Play.Do("scene playGame", "frames 1");
+		Play.Go();
+		Play.Do(commands.Split(';'));
+		Assert.True(gameMode.getInstance().isGameOver);
+		Assert.Equal(won, gameMode.getInstance().isVictory());
+	}
+
 	[Fact]
 	public void EliminationTakesTheWorstRankedActiveCarEveryTargetSeconds () {
 		Play.Race("Button-ModeWeedOut");
 		Play.Go();
-		Play.Do("pass Energy-Yellow", "frames 10", "pass Cpoint_1", "frames 1");
-		Assert.Equal(2, Self.mingCi);
-		GameObject last = null;
-		foreach (GameObject ai in GameObject.FindGameObjectsWithTag("AI"))
-			if (ai.GetComponent<selfAttribute>().mingCi == 6) last = ai;
-		Play.Do("frames 1500");
-		Assert.False(last.activeSelf);
-		Assert.Equal(4, GameObject.FindGameObjectsWithTag("AI").Length);
-		Assert.False(gameMode.getInstance().isGameOver);
+		List<selfAttribute> cars = new List<selfAttribute> { Self };
+		foreach (GameObject ai in GameObject.FindGameObjectsWithTag("AI")) cars.Add(ai.GetComponent<selfAttribute>());
+		selfAttribute worst;
+		do {
+			worst = cars.Where(c => !c.isDestroy).OrderBy(c => c.mingCi).Last();
+			Play.Do("frames 1");
+		} while (cars.All(c => !c.isDestroy));
+		Assert.InRange(Self.gameRunTime, 30f, 30.1f);
+		Assert.True(worst.isDestroy);
+		Assert.Single(cars, c => c.isDestroy);
+		Play.Do("frames 1");
+		Assert.False(worst.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -353,7 +377,7 @@ public class RaceTests {
 		Assert.Equal(0f, saveData.getInstance().getGolds());
 		Play.Go();
 		Play.Do("pass Cpoint_1", "pass Cpoint_2", "pass Cpoint_3", "pass Cpoint_1", "frames 30");
-		Assert.Equal("200", Text("Label-Award"));
-		Assert.Equal(400f, saveData.getInstance().getGolds());
+		Assert.Equal("1200", Text("Label-Award"));
+		Assert.Equal(2400f, saveData.getInstance().getGolds());
 	}
 }
