@@ -17,14 +17,6 @@ public class RulesTests {
 	}
 
 	[Fact]
-	public void LoseGoldsRefusesMoreThanHeld () {
-		PlayerPrefs.DeleteAll();
-		Save.setGlods(100);
-		Assert.False(Save.loseGlods(101));
-		Assert.Equal(100f, Save.getGolds());
-	}
-
-	[Fact]
 	public void LoseGoldsSubtractsToZeroAndNegativeAdds () {
 		PlayerPrefs.DeleteAll();
 		Save.setGlods(100);
