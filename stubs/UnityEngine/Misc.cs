@@ -69,7 +69,7 @@ namespace UnityEngine {
 		/// <summary>A copy, as in Unity.</summary>
 		public Material[] materials { get { return (Material[])m_materials.Clone(); } set { m_materials = (Material[])value.Clone(); } }
 		public Material material { get { return m_materials[0]; } set { m_materials[0] = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material sharedMaterial { get { return material; } }
 	}
 	public class MeshRenderer : Renderer {}
 	public class MeshFilter : Component {}

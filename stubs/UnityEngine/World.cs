@@ -194,7 +194,6 @@ namespace UnityEngine {
 		internal static double now;
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
-		public static float time { get { return (float)now; } }
 		internal static void Advance () { deltaTime = 0.02f * timeScale; now += deltaTime; }
 	}
 
