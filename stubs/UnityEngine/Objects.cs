@@ -69,7 +69,6 @@ namespace UnityEngine {
 			bool was = activeInHierarchy;
 			m_active = value;
 			if (!was && activeInHierarchy) World.Activate(this);
-			else if (was && !activeInHierarchy) World.Deactivate(this);
 		}
 
 		public T AddComponent<T> () where T : Component, new() { return (T)AddComponent(typeof(T)); }
@@ -159,7 +158,7 @@ namespace UnityEngine {
 			set {
 				if (m_enabled == value) return;
 				m_enabled = value;
-				if (awoken && gameObject.activeInHierarchy) World.Send(this, value ? "OnEnable" : "OnDisable", null);
+				if (value && awoken && gameObject.activeInHierarchy) World.Send(this, "OnEnable", null);
 			}
 		}
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static Vector3 acceleration;
-		public static readonly List<Exception> errors = new List<Exception>();
 		public static bool quit;
 
 		public static void RegisterLevels (Action<string> build, params string[] names) { builder = build; levels = names.ToList(); }
@@ -91,11 +90,6 @@ namespace UnityEngine {
 				}
 			}
 		}
-		internal static void Deactivate (GameObject go) {
-			foreach (Transform t in go.transform.Walk())
-				foreach (Behaviour b in t.gameObject.components.OfType<Behaviour>().ToArray())
-					if (b.awoken && b.enabled) Send(b, "OnDisable", null);
-		}
 
 		static MethodInfo Find (Type type, string name) {
 			Tuple<Type, string> key = Tuple.Create(type, name);
@@ -110,7 +104,7 @@ namespace UnityEngine {
 			MethodInfo m = Find(c.GetType(), name);
 			if (m == null) return false;
 			try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Host.errors.Add(e.InnerException); Console.Error.WriteLine(e.InnerException); }
+			catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
 			return true;
 		}
 		internal static void SendAll (GameObject go, string name, object arg) {
@@ -220,7 +214,7 @@ namespace UnityEngine {
 		public static void SetQualityLevel (int index) { level = index; }
 	}
 
-	/// <summary>Kept in PlayerPrefs.txt in the working folder, written on every change.</summary>
+	/// <summary>Kept in PlayerPrefs.txt in the working folder, written by Save.</summary>
 	public static class PlayerPrefs {
 		static Dictionary<string, string> values;
 		static string File { get { return Path.Combine(Environment.CurrentDirectory, "PlayerPrefs.txt"); } }
@@ -234,10 +228,10 @@ namespace UnityEngine {
 				return values;
 			}
 		}
-		static void Set (string key, string value) { Values[key] = value; Save(); }
+		static void Set (string key, string value) { Values[key] = value; }
 		public static void Save () { System.IO.File.WriteAllLines(File, Values.Select(p => p.Key + "\t" + p.Value)); }
 		public static bool HasKey (string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll () { Values.Clear(); Save(); }
+		public static void DeleteAll () { Values.Clear(); }
 		public static int GetInt (string key, int def = 0) { return HasKey(key) ? int.Parse(Values[key]) : def; }
 		public static float GetFloat (string key, float def = 0) { return HasKey(key) ? float.Parse(Values[key], System.Globalization.CultureInfo.InvariantCulture) : def; }
 		public static string GetString (string key, string def = "") { return HasKey(key) ? Values[key] : def; }
