@@ -47,6 +47,7 @@ namespace UnityEngine {
 			World.exits.Add(Tuple.Create(a, b));
 		}
 		public static void DrawGizmos () {
+			Gizmos.drawn.Clear();
 			foreach (GameObject go in World.objects.ToArray()) World.SendAll(go, "OnDrawGizmos", null);
 		}
 	}
@@ -141,6 +142,7 @@ namespace UnityEngine {
 
 		internal static void Frame () {
 			Time.Advance();
+			Gizmos.drawn.Clear();
 			foreach (MonoBehaviour b in Running())
 				if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Send(b, "Start", null); }
 			if (Time.timeScale > 0) Each("FixedUpdate");
@@ -253,18 +255,21 @@ namespace UnityEngine {
 		}
 	}
 
-	/// <summary>The console goes to standard error, apart from the screen the host prints.</summary>
+	/// <summary>The console goes to standard error, apart from the screen the host prints; lines and rays are recorded with the gizmos.</summary>
 	public static class Debug {
 		public static void Log (object message) { Console.Error.WriteLine(message); }
-		public static void DrawLine (Vector3 a, Vector3 b) {}
-		public static void DrawLine (Vector3 a, Vector3 b, Color c) {}
-		public static void DrawRay (Vector3 a, Vector3 dir) {}
+		public static void DrawLine (Vector3 a, Vector3 b) { DrawLine(a, b, Color.white); }
+		public static void DrawLine (Vector3 a, Vector3 b, Color c) { Gizmos.Record("line", a, b, c); }
+		public static void DrawRay (Vector3 a, Vector3 dir) { Gizmos.Record("ray", a, dir, Color.white); }
 	}
 
-	/// <summary>Nothing is drawn here.</summary>
+	/// <summary>Nothing is drawn here: each frame and each gizmo pass records its lines and rays for the host to print.</summary>
 	public static class Gizmos {
 		public static Color color;
-		public static void DrawRay (Vector3 from, Vector3 dir) {}
-		public static void DrawLine (Vector3 from, Vector3 to) {}
+		/// <summary>What was drawn since the frame or the gizmo pass began, a line each.</summary>
+		public static readonly List<string> drawn = new List<string>();
+		internal static void Record (string kind, Vector3 from, Vector3 to, Color c) { drawn.Add(kind + " " + from + " " + to + " " + c); }
+		public static void DrawRay (Vector3 from, Vector3 dir) { Record("ray", from, dir, color); }
+		public static void DrawLine (Vector3 from, Vector3 to) { Record("line", from, to, color); }
 	}
 }
