@@ -38,6 +38,15 @@ public static class Commands {
 		case "hit": return Find(arg, go => Host.Collide(Player(), go));
 		case "tilt": Host.acceleration = new Vector3(Number(arg), 0, 0); return "";
 		case "axis": Host.axes[words[1]] = Number(words[2]); return "";
+		case "key":
+			if (!Enum.TryParse(arg, out KeyCode key)) return "unknown key " + arg;
+			Host.keys.Add(key);
+			return "";
+		case "drag": return Find(words[1], go => go.transform.localPosition = new Vector3(Number(words[2]), Number(words[3]), go.transform.localPosition.z));
+		case "where":
+			GameObject found = GameObject.Find(arg);
+			return found == null ? "no active object " + arg : arg + ": " + found.transform.localPosition;
+		case "gizmos": return DrawGizmos();
 		case "show": return Show();
 		case "": return "";
 		}
@@ -79,6 +88,16 @@ public static class Commands {
 		return "";
 	}
 
+	// the editor's gizmo pass outside play: what each OnDrawGizmos drew, a line each
+	static string DrawGizmos () {
+		Application.isPlaying = false;
+		Host.DrawGizmos();
+		Application.isPlaying = true;
+		return string.Join("\n", Gizmos.drawn);
+	}
+
+	static string Num (float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
+
 	public static string Show () {
 		StringBuilder screen = new StringBuilder("[" + Application.loadedLevelName + "]\n");
 		foreach (GameObject go in Host.Scene()) {
@@ -94,8 +113,20 @@ public static class Commands {
 		GameObject player = Player();
 		if (player != null) {
 			selfAttribute self = player.GetComponent<selfAttribute>();
-			screen.AppendLine("player: " + player.GetComponent<PowerEngine>().currentspeed + " km/h, rank " + self.mingCi + ", lap " + (self.circleCount + 1) + "/" + self.run_circle);
+			PowerEngine engine = player.GetComponent<PowerEngine>();
+			WheelCollider front = engine.Wheel_Front[0];
+			screen.AppendLine("player: " + engine.currentspeed + " km/h, rank " + self.mingCi + ", lap " + (self.circleCount + 1) + "/" + self.run_circle
+				+ ", torque " + Num(front.motorTorque) + ", brake " + Num(front.brakeTorque) + ", steer " + Num(front.steerAngle) + ", view " + Num(GameObject.Find("Main Camera").camera.fieldOfView));
 		}
+		// AI_power steers by turning the car toward its next waypoint: its heading is its steer
+		foreach (GameObject car in GameObject.FindGameObjectsWithTag("AI")) {
+			AI_power ai = car.GetComponent<AI_power>();
+			screen.AppendLine(car.name + ": rank " + car.GetComponent<selfAttribute>().mingCi + ", at " + car.transform.position + ", torque " + Num(ai.frontwheel1.motorTorque)
+				+ ", brake " + Num(ai.frontwheel1.brakeTorque) + ", heading " + Num(car.transform.localEulerAngles.y));
+		}
+		// a sound's copy is in the scene while it plays
+		foreach (GameObject sound in GameObject.FindGameObjectsWithTag("musiceffect"))
+			screen.AppendLine("sound " + sound.name + ": volume " + Num(sound.GetComponent<AudioSource>().volume));
 		return screen.ToString().TrimEnd();
 	}
 }

@@ -221,6 +221,8 @@ public static class Scenes {
 			point.AddComponent<MeshRenderer>();
 			point.AddComponent<DrawLineToNext>();
 		}
+		// ticked in the inspector: the gizmo pass hands it on along the nodes
+		path.transform.FindChild("Waypoint_1").GetComponent<DrawLineToNext>().show = true;
 		GameObject sign = Obj("LapSign", null, "tishi");
 		sign.AddComponent<MeshRenderer>().materials = new[] { new Material { name = "lap1" }, new Material { name = "lap2" }, new Material { name = "lap3" } };
 		sign.AddComponent<lapCircle>();

@@ -511,7 +511,6 @@ public class MenuTests {
 		Play.Race("Button-ModeSpeed");
 		Play.Do("frames 60");
 		Play.Get<Renderer>("Waypoint_1").sharedMaterial.color = Color.red;
-		Play.Get<DrawLineToNext>("Waypoint_1").show = true;
 		Host.DrawGizmos();
 		Assert.False(Play.Get<DrawLineToNext>("Waypoint_2").show);
 		Application.isPlaying = false;
