@@ -154,25 +154,28 @@ public class AI_power : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		Invoke("waitStart", GlobalVariate.delaytime);
+		if (Time.timeSinceLevelLoad >= GlobalVariate.delaytime)
+		{
+			waitStart();
+		}
 		switch (circle)
 		{
 		case 0:
 			Max_speed = speed[circle];
 			m_Max_speed = speed[circle];
-			Engine_power = speedUp[circle];
+			_engine_power = speedUp[circle];
 			aiEnergy.danqi_First_Speed_Up = N2O[circle];
 			break;
 		case 1:
 			Max_speed = speed[circle];
 			m_Max_speed = speed[circle];
-			Engine_power = speedUp[circle];
+			_engine_power = speedUp[circle];
 			aiEnergy.danqi_First_Speed_Up = N2O[circle];
 			break;
 		case 2:
 			Max_speed = speed[circle];
 			m_Max_speed = speed[circle];
-			Engine_power = speedUp[circle];
+			_engine_power = speedUp[circle];
 			aiEnergy.danqi_First_Speed_Up = N2O[circle];
 			break;
 		}
@@ -180,7 +183,7 @@ public class AI_power : MonoBehaviour
 
 	private void WheelRoll()
 	{
-		float num = (base.rigidbody.GetPointVelocity(wheelFL.transform.parent.position).magnitude + base.rigidbody.GetPointVelocity(wheelFL.transform.parent.position).magnitude) / 2f;
+		float num = (base.rigidbody.GetPointVelocity(wheelFL.transform.parent.position).magnitude + base.rigidbody.GetPointVelocity(wheelFR.transform.parent.position).magnitude) / 2f;
 		float num2 = num * 3f;
 		float num3 = num2 * 30f / (float)Math.PI * ((!(base.transform.InverseTransformDirection(base.rigidbody.velocity).z > 0f)) ? (-1f) : 1f);
 		wheelFL.transform.rotation = wheelFL.transform.parent.rotation * Quaternion.Euler(RotationValue, 0f, 0f);
@@ -289,7 +292,7 @@ public class AI_power : MonoBehaviour
 		}
 		else if (Vector3.Distance(base.transform.position, waypoints[this.count + 1].transform.position) < 22f)
 		{
-			if (this.count == waypoints.Count - 1)
+			if (this.count >= waypoints.Count - 3)
 			{
 				this.count = 0;
 			}
@@ -305,7 +308,7 @@ public class AI_power : MonoBehaviour
 				this.count = 0;
 				timeWork = 0f;
 			}
-			for (int i = this.count; i < waypoints.Count; i++)
+			for (int i = this.count; i < waypoints.Count - 1; i++)
 			{
 				if (Vector3.Distance(base.transform.position, waypoints[i].transform.position) < 25f)
 				{
@@ -401,7 +404,7 @@ public class AI_power : MonoBehaviour
 			frontwheel3.brakeTorque = 0f;
 			frontwheel4.brakeTorque = 0f;
 		}
-		if (Physics.Raycast(vector3, vector4, out var hitInfo3, 10f, layerMask.value) || Physics.Raycast(vector3, vector4, out hitInfo3, 10f, layerMask2.value) || Physics.Raycast(vector3, vector4, out hitInfo3, 10f, layerMask3.value))
+		if (Physics.Raycast(vector3, vector4 - vector3, out var hitInfo3, 10f, layerMask.value) || Physics.Raycast(vector3, vector4 - vector3, out hitInfo3, 10f, layerMask2.value) || Physics.Raycast(vector3, vector4 - vector3, out hitInfo3, 10f, layerMask3.value))
 		{
 			leftForwardDirection = true;
 		}
@@ -409,7 +412,7 @@ public class AI_power : MonoBehaviour
 		{
 			leftForwardDirection = false;
 		}
-		if (Physics.Raycast(vector2, vector5, out var hitInfo4, 10f, layerMask.value) || Physics.Raycast(vector2, vector5, out hitInfo4, 10f, layerMask2.value) || Physics.Raycast(vector2, vector5, out hitInfo4, 10f, layerMask3.value))
+		if (Physics.Raycast(vector2, vector5 - vector2, out var hitInfo4, 10f, layerMask.value) || Physics.Raycast(vector2, vector5 - vector2, out hitInfo4, 10f, layerMask2.value) || Physics.Raycast(vector2, vector5 - vector2, out hitInfo4, 10f, layerMask3.value))
 		{
 			rightForwardDirection = true;
 		}

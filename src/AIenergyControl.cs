@@ -65,7 +65,10 @@ public class AIenergyControl : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		Invoke("waitStart", GlobalVariate.delaytime);
+		if (Time.timeSinceLevelLoad >= GlobalVariate.delaytime)
+		{
+			waitStart();
+		}
 		if (_JiaSuDaiTime >= 5f)
 		{
 			isJiaSuDai = false;
@@ -73,7 +76,7 @@ public class AIenergyControl : MonoBehaviour
 		}
 		if (isJiaSuDai)
 		{
-			ap.Max_speed = ap.m_Max_speed + danqi_First_Speed_Up * (danqi_Second_Speed_up / 100 + 1);
+			ap.Max_speed = (int)(ap.m_Max_speed + danqi_First_Speed_Up * (danqi_Second_Speed_up / 100f + 1));
 			ap._speedupScale = ap.m_Max_speed * (danqi_Second_Speed_up * 8 / 100);
 			_JiaSuDaiTime += Time.deltaTime;
 			for (int i = 0; i < blueParticleSystem.Length; i++)
@@ -97,7 +100,7 @@ public class AIenergyControl : MonoBehaviour
 		{
 			lightTime += Time.deltaTime;
 			ap.Max_speed = ap.m_Max_speed + danqi_First_Speed_Up;
-			ap._speedupScale = ap.m_Max_speed * (danqi_First_Speed_Up * 4 / 100);
+			ap._speedupScale = ap.m_Max_speed * (danqi_First_Speed_Up * 4f / 100);
 			for (int i = 0; i < blueParticleSystem.Length; i++)
 			{
 				blueParticleSystem[i].startColor = new Color(0.17f, 0.62f, 1f, Mathf.Lerp(0f, 1f, lightTime));
@@ -107,7 +110,7 @@ public class AIenergyControl : MonoBehaviour
 		}
 		if (energy_second)
 		{
-			ap.Max_speed = ap.m_Max_speed + danqi_First_Speed_Up * (danqi_Second_Speed_up / 100 + 1);
+			ap.Max_speed = (int)(ap.m_Max_speed + danqi_First_Speed_Up * (danqi_Second_Speed_up / 100f + 1));
 			ap._speedupScale = ap.m_Max_speed * (danqi_Second_Speed_up * 8 / 100);
 			for (int j = 0; j < blueParticleSystem.Length; j++)
 			{

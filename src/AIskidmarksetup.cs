@@ -52,7 +52,7 @@ public class AIskidmarksetup : MonoBehaviour
 
 		#region skidmark
 		
-		if (skidmark && transform.root.rigidbody.velocity.magnitude >= 30f && AI_power.isMarking) {
+		if (grounded && skidmark && transform.root.rigidbody.velocity.magnitude >= 30f && AI_power.isMarking) {
 			
 			_time += Time.deltaTime;
 			

@@ -117,7 +117,7 @@ public class Path_SP : MonoBehaviour {
 			string gameObjectNames = name + i.ToString ();
 			
 			if (GameObject.Find (gameObjectNames) == null) {
-				return;
+				break;
 			}else{
 					
 				_gameObject = GameObject.Find (gameObjectNames).GetComponent<Transform>();

@@ -172,6 +172,7 @@ namespace UnityEngine {
 				if (go.transform.parent == null && !go.keep) DestroyNow(go);
 			Application.loadedLevelName = name;
 			Application.loadedLevel = index;
+			Time.levelStart = Time.now;
 			Host.Build(() => Host.builder(name));
 		}
 	}
@@ -187,9 +188,10 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		internal static double now;
+		internal static double now, levelStart;
 		public static float timeScale = 1;
 		public static float deltaTime { get; private set; }
+		public static float timeSinceLevelLoad { get { return (float)(now - levelStart); } }
 		internal static void Advance () { deltaTime = 0.02f * timeScale; now += deltaTime; }
 	}
 

@@ -110,9 +110,48 @@ public class RaceTests {
 		Assert.Same(Play.Get<Path_SP>("Waypoints").ListCube, ai.waypoints);
 		Play.Go();
 		Assert.Equal(170, ai.Max_speed);
+		Assert.Equal(505f, ai.frontwheel1.motorTorque);
 		Assert.Equal(new Vector3(-4, 0, 13), ai.transform.position);
+		Host.Trigger(ai.gameObject, GameObject.Find("Energy-Yellow"));
+		Play.Do("frames 2");
+		Assert.Equal(102f, ai._speedupScale, 2);
 		Play.Do("frames 450");
 		Assert.Contains(ai.waypoints, cube => Vector3.Distance(cube.transform.position + Vector3.up, ai.transform.position) < 0.01f);
+	}
+
+	[Fact]
+	public void AiPathTakesTheControlPointsFoundAndItsIndexStaysOnThePath () {
+		Play.Race("Button-ModeSpeed");
+		Play.Get<Path_SP>("Waypoints").controlPoint = 7;
+		AI_power ai = Play.Get<AI_power>("AI_1");
+		Play.Go();
+		List<GameObject> cubes = ai.waypoints;
+		Assert.Equal(31, cubes.Count);
+		// just past the second-to-last cube, seen from the one before it
+		Vector3 end = cubes[29].transform.position, before = cubes[28].transform.position;
+		ai.count = 28;
+		ai.transform.position = end + (end - before).normalized * 10;
+		Play.Do("frames 3");
+		Assert.InRange(ai.count, 0, cubes.Count - 2);
+		// stuck three seconds just past the last cube
+		ai.count = 20;
+		ai.transform.position = cubes[30].transform.position + (cubes[30].transform.position - end).normalized * 10;
+		Play.Do("frames 160");
+		Assert.InRange(ai.count, 0, cubes.Count - 2);
+	}
+
+	[Fact]
+	public void AiWithACarAheadTurnsAwayFromTheSideItsForwardRayFindsBlocked () {
+		Play.Race("Button-ModeSpeed");
+		Play.Go();
+		AI_power ai = Play.Get<AI_power>("AI_1");
+		ai.transform.position = new Vector3(-100, 0, -100);
+		ai.transform.rotation = ai.waypoints[ai.count].transform.rotation;
+		float heading = ai.transform.localEulerAngles.y;
+		Play.Get<Transform>("AI_2").position = ai.transform.TransformPoint(new Vector3(0, 0, 6));
+		Play.Get<Transform>("AI_3").position = ai.transform.TransformPoint(new Vector3(-3, 0, 8));
+		Play.Do("frames 5");
+		Assert.InRange((ai.transform.localEulerAngles.y - heading + 540) % 360 - 180, 0.5f, 2f);
 	}
 
 	[Fact]
