@@ -7,5 +7,6 @@ public class DebugSteer : MonoBehaviour {
 	
 	void OnGUI () {
 		GUI.BeginGroup (new Rect (100, 100, 50, 50));
+		GUI.EndGroup ();
 	}
 }

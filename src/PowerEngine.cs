@@ -213,9 +213,10 @@ public class PowerEngine : MonoBehaviour {
 	
 	void FixedUpdate () {
 
-		// Each physics step schedules one gamestart call GlobalVariate.delaytime seconds later, so
-		// input and driving lag by that delay.
-		this.Invoke ("gamestart", GlobalVariate.delaytime);
+		// Driving starts GlobalVariate.delaytime seconds after the level loads, one gamestart each
+		// physics step.
+		if (Time.timeSinceLevelLoad >= GlobalVariate.delaytime)
+			gamestart ();
 
 
 	}
@@ -257,7 +258,7 @@ public class PowerEngine : MonoBehaviour {
 		WheelRoll(_ishorizontal);
 		
 		// currentspeed here is the previous step's value; it is recomputed further down.
-		// motorTorque is not reset when this branch is skipped.
+		// When this branch is skipped, the front wheels' motorTorque drops to zero.
 		if (currentspeed < Maxspeed && !gameMode.getInstance().isGameOver)
 		{
 			rigidbody.drag = 0.0f;
@@ -272,19 +273,22 @@ public class PowerEngine : MonoBehaviour {
 				}
 				
 			}
+		}
+		else
+			for (int i = 0; i < 2; ++i)
+				Wheel_Front[i].motorTorque = 0.0f;
 			
 			
-			if (gameMode.getInstance().isGameOver && Wheel_Front[0].brakeTorque >= 10)
+		if (gameMode.getInstance().isGameOver && Wheel_Front[0].brakeTorque >= 10)
+		{
+			for (int i = 0; i < Wheel_Front.Length; ++i)
 			{
-				for (int i = 0; i < Wheel_Front.Length; ++i)
-				{
-					Wheel_Front[i].brakeTorque = 1000.0f;
-					Wheel_Near[i].brakeTorque = 1000.0f;
-				}
+				Wheel_Front[i].brakeTorque = 1000.0f;
+				Wheel_Near[i].brakeTorque = 1000.0f;
 			}
 		}
 		
-		// After game over, front brake torque grows by 500 every step with no upper limit.
+		// After game over, the front brakes take 500 on top of the 1000 set above.
 		if (gameMode.getInstance().isGameOver)
 		{
 			for (int i = 0; i < Wheel_Front.Length; ++i)
@@ -298,7 +302,7 @@ public class PowerEngine : MonoBehaviour {
 		// overwrites this zero torque on the next Run.
 		if (!ec.energy_first&&!ec.energy_second&&!ec.isJiaSuDai)
 		{
-			if (currentspeed > _Maxspeed)
+			if (currentspeed >= _Maxspeed)
 			{
 				EngineTorgue = 0.0f;
 				rigidbody.drag = 0.1f;
@@ -533,7 +537,7 @@ public class PowerEngine : MonoBehaviour {
 
 	void WheelRoll(float key_AD)
 	{
-		float speed = (rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude + rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude) / 2.0f;
+		float speed = (rigidbody.GetPointVelocity(Wheels[0].transform.parent.position).magnitude + rigidbody.GetPointVelocity(Wheels[1].transform.parent.position).magnitude) / 2.0f;
 		float distance = speed * 3.0f;
 		// The factor 9.549296 is 60/(2π). The sign follows local forward velocity, so reversing
 		// spins the wheel meshes backward.

@@ -364,14 +364,16 @@ public class energyControl : MonoBehaviour {
             // With no boost the camera field eases back to 70 and is fully there once camera_time
             // reaches 1 s.
             SmoothFollow.camerafeild = Mathf.Lerp(SmoothFollow.camerafeild, 70, camera_time);
-            PowerEngine._speedupScale = 0;
+            // A speed pad keeps its boost and its yellow flames.
+            if (!isJiaSuDai)
+                PowerEngine._speedupScale = 0;
             // Max speed drops back to base only once current speed is at or below base and no pad
             // is active.
             if (power.currentspeed <= PowerEngine._Maxspeed && !isJiaSuDai)
                 power.Maxspeed = PowerEngine._Maxspeed;
             
                 //把颜色改成浅蓝色
-            for (int i = 0; i < blueParticleSystem.Length; i++)
+            for (int i = 0; i < blueParticleSystem.Length && !isJiaSuDai; i++)
             {
                 blueParticleSystem[i].startColor = new Color(0.17f, 0.62f, 1,0f);
                 blueParticleSystem[i].renderer.material = blueMaterial;

@@ -69,7 +69,8 @@ public class selfAttribute : MonoBehaviour {
         lap = GameObject.FindGameObjectWithTag("tishi").GetComponent<lapCircle>();
 	}
 	void FixedUpdate () {
-        Invoke("waitStart", GlobalVariate.delaytime);
+        if (Time.timeSinceLevelLoad >= GlobalVariate.delaytime)
+            waitStart();
     }
 
     /// <summary>  
@@ -124,7 +125,7 @@ public class selfAttribute : MonoBehaviour {
 
                         if (i == 1  && game_Mode != 3)
                         {
-                            lapCount++;
+                            lapCount = circleCount + 1;
                             lap.setMaterial(lapCount);
                         }
                     }
@@ -275,7 +276,8 @@ public class selfAttribute : MonoBehaviour {
                 }
 
             }
-            npcTarget.Add(target2);
+            if (target2 != null)
+                npcTarget.Add(target2);
         }
     }
     void wallCD()

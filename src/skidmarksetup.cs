@@ -50,7 +50,7 @@ public class skidmarksetup : MonoBehaviour {
         WheelHit wheenHit;
         wc.GetGroundHit(out wheenHit);
 
-        if (skidmark && transform.root.rigidbody.velocity.magnitude >= 20f && PowerEngine.isDrifting)
+        if (HasTarget && skidmark && transform.root.rigidbody.velocity.magnitude >= 20f && PowerEngine.isDrifting)
         {
             _time += Time.deltaTime;
             colorLevel = Mathf.Lerp(0.1f, 0.6f, (_time / 2));

@@ -40,6 +40,7 @@ namespace UnityEngine {
 			return text;
 		}
 		public static void BeginGroup (Rect r) { Record("group"); }
+		public static void EndGroup () { Record("end group"); }
 	}
 
 	public static class GUILayout {

@@ -52,6 +52,9 @@ public class RaceTests {
 		Assert.Equal("100", Text("Label-Speed"));
 		Assert.Equal(290f, Engine.Wheel_Front[0].motorTorque, 3);
 		Assert.Equal(4f, Engine.Wheel_Front[1].steerAngle, 3);
+		Play.Do("rpm 3000", "frames 2");
+		Assert.Equal(0f, Engine.Wheel_Front[0].motorTorque);
+		Assert.Equal(0.1f, Play.Player.rigidbody.drag);
 	}
 
 	[Fact]
@@ -63,6 +66,9 @@ public class RaceTests {
 		Assert.Equal(50f, PowerEngine.driftdistance, 3);
 		Assert.Equal(103.68f, Engine.Wheel_Front[0].steerAngle, 2);
 		Assert.True(Play.Player.GetComponentsInChildren<skidmarksetup>()[0].skidmarkvalue >= 0);
+		Play.Player.transform.Translate(Vector3.up * 3);
+		Play.Do("frames 1");
+		Assert.Equal(-1, Play.Player.GetComponentsInChildren<skidmarksetup>()[0].skidmarkvalue);
 	}
 
 	[Fact]
@@ -91,6 +97,7 @@ public class RaceTests {
 		Assert.Equal("lap1", Play.Get<Renderer>("LapSign").material.name);
 		Play.Do("pass Cpoint_3", "pass Cpoint_1", "frames 1");
 		Assert.Equal(0, Self.circleCount);
+		Assert.Equal("lap1", Play.Get<Renderer>("LapSign").material.name);
 		Assert.False(selfAttribute.isEnding);
 		Play.Do("pass Cpoint_2", "pass Cpoint_3", "pass Cpoint_1", "frames 2");
 		Assert.Equal(1, Self.circleCount);
@@ -254,6 +261,7 @@ public class RaceTests {
 		Play.Go();
 		Play.Do("pass SpeedPad", "frames 2");
 		Assert.Equal(275, Engine.Maxspeed);
+		Assert.Equal(1000f, PowerEngine._speedupScale);
 		Play.Do("frames 250");
 		Assert.False(Energy.isJiaSuDai);
 		Assert.Equal(250, Engine.Maxspeed);
