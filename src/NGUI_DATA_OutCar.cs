@@ -100,6 +100,7 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
 			if(first_m_second >= 60)
 			{
 				first_m_minute ++;
+				first_m_second -= 60;
 			}
 			m_Time[0].text = first_m_minute.ToString();
 			if (first_m_minute < 10) {
@@ -115,6 +116,7 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
 			if(second_m_second >= 60)
 			{
 				second_m_minute ++;
+				second_m_second -= 60;
 			}
 			m_Time[2].text = second_m_minute.ToString();
 			if (second_m_minute < 10) {
@@ -130,6 +132,7 @@ public class NGUI_DATA_OutCar : MonoBehaviour {
 			if(third_m_second >= 60)
 			{
 				third_m_minute ++;
+				third_m_second -= 60;
 			}
 			m_Time[4].text = third_m_minute.ToString();
 			if (third_m_minute < 10) {

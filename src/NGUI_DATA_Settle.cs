@@ -17,14 +17,14 @@ public class NGUI_DATA_Settle : MonoBehaviour {
 		Debug.Log ("gameRunTime------------------------>" + self.gameRunTime);
 		//获得运行时间
 		//计算运行时间
-		float second = self.gameRunTime / 60;
+		float second = Mathf.Round(self.gameRunTime) / 60;
 		int minute = (int)second;
 		//单独计算秒数
 		runTime[0].text = minute.ToString();
 		if (minute < 10) {
 			runTime[0].text = "0" + minute.ToString();
 		}
-		float sencondtiem = self.gameRunTime - minute * 60;
+		float sencondtiem = Mathf.Round(self.gameRunTime) - minute * 60;
 		runTime[1].text = sencondtiem.ToString("F0");
 		if(sencondtiem < 10) {
 			runTime[1].text = "0" + sencondtiem.ToString("F0");
@@ -69,6 +69,7 @@ public class NGUI_DATA_Settle : MonoBehaviour {
 				saveData.getInstance().loseGlods(int.Parse(awardMoney.text) * -1);
 			} else {
 				saveData.getInstance().loseGlods(int.Parse(awardMoney.text) * -2);
+				awardMoney.text = (int.Parse(awardMoney.text) * 2).ToString();
 			}
 			//判断是否解锁
 			int isLock = saveData.getInstance().getIsLevelLock()[gameMode.getInstance().gettargetLockLevel()[0],gameMode.getInstance().gettargetLockLevel()[1]];

@@ -101,6 +101,7 @@ public class NGUI_PropertiesButton : MonoBehaviour {
 
                 smallEllipse[i].transform.FindChild("Sprite-LevelABC").gameObject.SetActive(true);
 
+                levelEvaluated = string.Empty;
                 switch (saveData.getInstance(). getMinMapShowLevel()[roadNumber-1 , i]) { 
                     case 1:
                         levelEvaluated = "nadu_D";

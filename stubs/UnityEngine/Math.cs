@@ -74,6 +74,7 @@ namespace UnityEngine {
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static float Abs (float f) { return Math.Abs(f); }
+		public static float Round (float f) { return (float)Math.Round(f); }
 		public static float Min (float a, float b) { return Math.Min(a, b); }
 		public static float Max (float a, float b) { return Math.Max(a, b); }
 		public static int Min (int a, int b) { return Math.Min(a, b); }

@@ -424,7 +424,7 @@ public class RaceTests {
 		Assert.Equal(0f, saveData.getInstance().getGolds());
 		Play.Go();
 		Play.Do("pass Cpoint_1", "pass Cpoint_2", "pass Cpoint_3", "pass Cpoint_1", "frames 30");
-		Assert.Equal("1200", Text("Label-Award"));
+		Assert.Equal("2400", Text("Label-Award"));
 		Assert.Equal(2400f, saveData.getInstance().getGolds());
 	}
 }
