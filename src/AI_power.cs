@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -104,7 +103,7 @@ public class AI_power : MonoBehaviour
 
 	private int brakeSpeed;
 
-	private float leftTime;
+	private float turnTime;
 
 	private AIenergyControl aiEnergy;
 
@@ -125,30 +124,30 @@ public class AI_power : MonoBehaviour
 	private void Start()
 	{
 		_engine_power = Engine_power;
-		aiEnergy = base.gameObject.GetComponent<AIenergyControl>();
+		aiEnergy = gameObject.GetComponent<AIenergyControl>();
 		speed = new int[5];
 		angleSteer = new float[5];
 		speedUp = new int[5];
 		N2O = new int[5];
 		Vertical = 1f;
-		_time = (float)(6 - mingci) * 4f;
+		_time = (6 - mingci) * 4f;
 		viewPointLeftGO = new GameObject("viewPointLeftGO");
-		viewPointLeftGO.transform.parent = base.transform;
-		viewPointLeftGO.transform.position = base.transform.position + base.transform.TransformDirection(Vector3.forward * 2f + Vector3.left * 0.5f);
-		viewPointLeftGO.transform.rotation = base.transform.rotation;
+		viewPointLeftGO.transform.parent = transform;
+		viewPointLeftGO.transform.position = transform.position + transform.TransformDirection(Vector3.forward * 2f + Vector3.left * 0.5f);
+		viewPointLeftGO.transform.rotation = transform.rotation;
 		viewPointLeftEND = new GameObject("viewPointLeftEND");
-		viewPointLeftEND.transform.parent = base.transform;
-		viewPointLeftEND.transform.position = base.transform.position + base.transform.TransformDirection(Vector3.forward * 20f + Vector3.left * 8f + Vector3.up * 1f);
-		viewPointLeftEND.transform.rotation = base.transform.rotation;
+		viewPointLeftEND.transform.parent = transform;
+		viewPointLeftEND.transform.position = transform.position + transform.TransformDirection(Vector3.forward * 20f + Vector3.left * 8f + Vector3.up * 1f);
+		viewPointLeftEND.transform.rotation = transform.rotation;
 		viewPointRightGO = new GameObject("viewPointRightGO");
-		viewPointRightGO.transform.parent = base.transform;
-		viewPointRightGO.transform.position = base.transform.position + base.transform.TransformDirection(Vector3.forward * 2f + Vector3.right * 0.5f);
-		viewPointRightGO.transform.rotation = base.transform.rotation;
+		viewPointRightGO.transform.parent = transform;
+		viewPointRightGO.transform.position = transform.position + transform.TransformDirection(Vector3.forward * 2f + Vector3.right * 0.5f);
+		viewPointRightGO.transform.rotation = transform.rotation;
 		viewPointRightEND = new GameObject("viewPointRightEND");
-		viewPointRightEND.transform.parent = base.transform;
-		viewPointRightEND.transform.position = base.transform.position + base.transform.TransformDirection(Vector3.forward * 20f + Vector3.right * 8f + Vector3.up * 1f);
-		viewPointRightEND.transform.rotation = base.transform.rotation;
-		base.rigidbody.centerOfMass = mass.localPosition;
+		viewPointRightEND.transform.parent = transform;
+		viewPointRightEND.transform.position = transform.position + transform.TransformDirection(Vector3.forward * 20f + Vector3.right * 8f + Vector3.up * 1f);
+		viewPointRightEND.transform.rotation = transform.rotation;
+		rigidbody.centerOfMass = mass.localPosition;
 		setupCar();
 	}
 
@@ -183,26 +182,26 @@ public class AI_power : MonoBehaviour
 
 	private void WheelRoll()
 	{
-		float num = (base.rigidbody.GetPointVelocity(wheelFL.transform.parent.position).magnitude + base.rigidbody.GetPointVelocity(wheelFR.transform.parent.position).magnitude) / 2f;
-		float num2 = num * 3f;
-		float num3 = num2 * 30f / (float)Math.PI * ((!(base.transform.InverseTransformDirection(base.rigidbody.velocity).z > 0f)) ? (-1f) : 1f);
+		float wheelSpeed = (rigidbody.GetPointVelocity(wheelFL.transform.parent.position).magnitude + rigidbody.GetPointVelocity(wheelFR.transform.parent.position).magnitude) / 2f;
+		float distance = wheelSpeed * 3f;
+		float rpm = distance * 30f / Mathf.PI * (transform.InverseTransformDirection(rigidbody.velocity).z > 0f ? 1f : -1f);
 		wheelFL.transform.rotation = wheelFL.transform.parent.rotation * Quaternion.Euler(RotationValue, 0f, 0f);
 		wheelFR.transform.rotation = wheelFR.transform.parent.rotation * Quaternion.Euler(RotationValue, 0f, 0f);
 		wheelRL.transform.rotation = wheelRL.transform.parent.rotation * Quaternion.Euler(RotationValue, 0f, 0f);
 		wheelRR.transform.rotation = wheelRR.transform.parent.rotation * Quaternion.Euler(RotationValue, 0f, 0f);
-		RotationValue += num3 * 3f * Time.deltaTime;
+		RotationValue += rpm * 3f * Time.deltaTime;
 	}
 
 	private void changeDirection()
 	{
-		LayerMask layerMask = 1 << LayerMask.NameToLayer("colliderside");
-		if (Physics.Linecast(viewPointLeftGO.transform.position, viewPointLeftEND.transform.position, out var hitInfo, layerMask.value) && (hitInfo.collider.tag == "leftSide" || hitInfo.collider.tag == "rightSide"))
+		LayerMask sideMask = 1 << LayerMask.NameToLayer("colliderside");
+		if (Physics.Linecast(viewPointLeftGO.transform.position, viewPointLeftEND.transform.position, out var leftHit, sideMask.value) && (leftHit.collider.tag == "leftSide" || leftHit.collider.tag == "rightSide"))
 		{
-			base.transform.Rotate(Vector3.up, 0.5f, Space.World);
+			transform.Rotate(Vector3.up, 0.5f, Space.World);
 		}
-		else if (Physics.Linecast(viewPointRightGO.transform.position, viewPointRightEND.transform.position, out var hitInfo2, layerMask.value) && (hitInfo2.collider.tag == "leftSide" || hitInfo2.collider.tag == "rightSide"))
+		else if (Physics.Linecast(viewPointRightGO.transform.position, viewPointRightEND.transform.position, out var rightHit, sideMask.value) && (rightHit.collider.tag == "leftSide" || rightHit.collider.tag == "rightSide"))
 		{
-			base.transform.Rotate(Vector3.up, -0.5f, Space.World);
+			transform.Rotate(Vector3.up, -0.5f, Space.World);
 		}
 	}
 
@@ -230,9 +229,9 @@ public class AI_power : MonoBehaviour
 		return 0;
 	}
 
-	private void aaa()
+	private void drive()
 	{
-		circle = base.gameObject.GetComponent<selfAttribute>().circleCount;
+		circle = gameObject.GetComponent<selfAttribute>().circleCount;
 		currentspeed = Mathf.Clamp((int)Carspeed2KM(frontwheel1.radius, frontwheel1.rpm), 0, Max_speed);
 		if (currentspeed <= Max_speed)
 		{
@@ -242,7 +241,7 @@ public class AI_power : MonoBehaviour
 			}
 			else
 			{
-				Engine_power = Mathf.SmoothStep(_engine_power, 80f, speedAC.Evaluate((float)currentspeed / (float)Max_speed));
+				Engine_power = Mathf.SmoothStep(_engine_power, 80f, speedAC.Evaluate((float)currentspeed / Max_speed));
 			}
 		}
 		frontwheel1.motorTorque = Engine_power + _speedupScale;
@@ -251,7 +250,7 @@ public class AI_power : MonoBehaviour
 
 	private void waitStart()
 	{
-		if (base.rigidbody.velocity.magnitude > 2f)
+		if (rigidbody.velocity.magnitude > 2f)
 		{
 			accelerateTime += Time.deltaTime;
 		}
@@ -263,56 +262,56 @@ public class AI_power : MonoBehaviour
 		{
 			isMarking = false;
 		}
-		if (m_count != this.count)
+		if (m_count != count)
 		{
-			m_count = this.count;
+			m_count = count;
 			timeWork = 0f;
 		}
 		else
 		{
 			timeWork += Time.deltaTime;
 		}
-		aaa();
-		if (this.count < waypoints.Count - 1)
+		drive();
+		if (count < waypoints.Count - 1)
 		{
-			Vector3 lhs = waypoints[this.count].transform.position - base.transform.position;
-			directionChange = Vector3.Dot(lhs.normalized, waypoints[this.count].transform.TransformDirection(Vector3.right));
+			Vector3 toWaypoint = waypoints[count].transform.position - transform.position;
+			directionChange = Vector3.Dot(toWaypoint.normalized, waypoints[count].transform.TransformDirection(Vector3.right));
 		}
-		_currentPoint = waypoints[this.count].transform;
-		if (Vector3.Distance(base.transform.position, _currentPoint.transform.position) < 22f)
+		_currentPoint = waypoints[count].transform;
+		if (Vector3.Distance(transform.position, _currentPoint.transform.position) < 22f)
 		{
-			if (this.count == waypoints.Count - 2)
+			if (count == waypoints.Count - 2)
 			{
-				this.count = 0;
+				count = 0;
 			}
 			else
 			{
-				this.count++;
+				count++;
 			}
 		}
-		else if (Vector3.Distance(base.transform.position, waypoints[this.count + 1].transform.position) < 22f)
+		else if (Vector3.Distance(transform.position, waypoints[count + 1].transform.position) < 22f)
 		{
-			if (this.count >= waypoints.Count - 3)
+			if (count >= waypoints.Count - 3)
 			{
-				this.count = 0;
+				count = 0;
 			}
 			else
 			{
-				this.count += 2;
+				count += 2;
 			}
 		}
 		if (timeWork >= 3f && timeWork < 5f)
 		{
-			if (this.count + 1 == waypoints.Count - 1)
+			if (count + 1 == waypoints.Count - 1)
 			{
-				this.count = 0;
+				count = 0;
 				timeWork = 0f;
 			}
-			for (int i = this.count; i < waypoints.Count - 1; i++)
+			for (int i = count; i < waypoints.Count - 1; i++)
 			{
-				if (Vector3.Distance(base.transform.position, waypoints[i].transform.position) < 25f)
+				if (Vector3.Distance(transform.position, waypoints[i].transform.position) < 25f)
 				{
-					this.count = i;
+					count = i;
 					return;
 				}
 			}
@@ -326,74 +325,74 @@ public class AI_power : MonoBehaviour
 		changeDirection();
 		if (isturnLeft)
 		{
-			leftTime += Time.deltaTime;
-			base.transform.Rotate(Vector3.up, -0.25f, Space.World);
-			if (leftTime >= 0.25f)
+			turnTime += Time.deltaTime;
+			transform.Rotate(Vector3.up, -0.25f, Space.World);
+			if (turnTime >= 0.25f)
 			{
 				isturnLeft = false;
-				leftTime = 0f;
+				turnTime = 0f;
 			}
 		}
 		else if (isturnRight)
 		{
-			leftTime += Time.deltaTime;
-			base.transform.Rotate(Vector3.up, 0.25f, Space.World);
-			if (leftTime >= 0.25f)
+			turnTime += Time.deltaTime;
+			transform.Rotate(Vector3.up, 0.25f, Space.World);
+			if (turnTime >= 0.25f)
 			{
 				isturnRight = false;
-				leftTime = 0f;
+				turnTime = 0f;
 			}
 		}
 		else if (circle < angleSteer.Length)
 		{
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, waypoints[this.count].transform.rotation, Time.deltaTime * angleSteer[circle]);
+			transform.rotation = Quaternion.Slerp(transform.rotation, waypoints[count].transform.rotation, Time.deltaTime * angleSteer[circle]);
 		}
 		else
 		{
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, waypoints[this.count].transform.rotation, Time.deltaTime * angleSteer[angleSteer.Length - 1]);
+			transform.rotation = Quaternion.Slerp(transform.rotation, waypoints[count].transform.rotation, Time.deltaTime * angleSteer[angleSteer.Length - 1]);
 		}
 	}
 
 	public void FlipCar()
 	{
-		base.transform.localPosition = _currentPoint.transform.TransformPoint(0f, 1f, 0f);
-		base.transform.localRotation = _currentPoint.transform.localRotation;
+		transform.localPosition = _currentPoint.transform.TransformPoint(0f, 1f, 0f);
+		transform.localRotation = _currentPoint.transform.localRotation;
 		timeWork = 0f;
 		SendMessage("CarFlash", true);
 	}
 
 	private void duckCar()
 	{
-		LayerMask layerMask = 1 << LayerMask.NameToLayer("npc");
-		LayerMask layerMask2 = 1 << LayerMask.NameToLayer("player");
-		LayerMask layerMask3 = 1 << LayerMask.NameToLayer("colliderside");
-		Vector3 vector = base.transform.TransformDirection(Vector3.forward);
-		Vector3 vector2 = base.transform.position + base.transform.TransformDirection(Vector3.right * 0.7f + Vector3.up * 0.7f);
-		Vector3 vector3 = base.transform.position + base.transform.TransformDirection(Vector3.left * 0.7f + Vector3.up * 0.7f);
-		Vector3 vector4 = base.transform.position + base.transform.TransformDirection(Vector3.left * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
-		Vector3 vector5 = base.transform.position + base.transform.TransformDirection(Vector3.right * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
-		Vector3 vector6 = base.transform.TransformDirection(Vector3.left);
-		Vector3 vector7 = base.transform.TransformDirection(Vector3.right);
-		Vector3 vector8 = base.transform.position + base.transform.TransformDirection(Vector3.right * 1.3f + Vector3.up * 0.7f);
-		Vector3 vector9 = base.transform.position + base.transform.TransformDirection(Vector3.left * 1.3f + Vector3.up * 0.7f);
-		float num;
-		if (Physics.Raycast(vector3, vector, out var hitInfo, 10f, layerMask.value) || Physics.Raycast(vector3, vector, out hitInfo, 10f, layerMask2.value) || Physics.Raycast(vector3, vector, out hitInfo, 10f, layerMask3.value))
+		LayerMask npcMask = 1 << LayerMask.NameToLayer("npc");
+		LayerMask playerMask = 1 << LayerMask.NameToLayer("player");
+		LayerMask sideMask = 1 << LayerMask.NameToLayer("colliderside");
+		Vector3 forward = transform.TransformDirection(Vector3.forward);
+		Vector3 rightStart = transform.position + transform.TransformDirection(Vector3.right * 0.7f + Vector3.up * 0.7f);
+		Vector3 leftStart = transform.position + transform.TransformDirection(Vector3.left * 0.7f + Vector3.up * 0.7f);
+		Vector3 leftEnd = transform.position + transform.TransformDirection(Vector3.left * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
+		Vector3 rightEnd = transform.position + transform.TransformDirection(Vector3.right * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
+		Vector3 left = transform.TransformDirection(Vector3.left);
+		Vector3 right = transform.TransformDirection(Vector3.right);
+		Vector3 rightSideStart = transform.position + transform.TransformDirection(Vector3.right * 1.3f + Vector3.up * 0.7f);
+		Vector3 leftSideStart = transform.position + transform.TransformDirection(Vector3.left * 1.3f + Vector3.up * 0.7f);
+		float brakeTorque;
+		if (Physics.Raycast(leftStart, forward, out var leftHit, 10f, npcMask.value) || Physics.Raycast(leftStart, forward, out leftHit, 10f, playerMask.value) || Physics.Raycast(leftStart, forward, out leftHit, 10f, sideMask.value))
 		{
 			isForwardDirection = true;
-			num = Mathf.Lerp(2000f, 3000f, 1f - hitInfo.distance / 9f);
-			frontwheel1.brakeTorque = num;
-			frontwheel2.brakeTorque = num;
-			frontwheel3.brakeTorque = num;
-			frontwheel4.brakeTorque = num;
+			brakeTorque = Mathf.Lerp(2000f, 3000f, 1f - leftHit.distance / 9f);
+			frontwheel1.brakeTorque = brakeTorque;
+			frontwheel2.brakeTorque = brakeTorque;
+			frontwheel3.brakeTorque = brakeTorque;
+			frontwheel4.brakeTorque = brakeTorque;
 		}
-		else if (Physics.Raycast(vector2, vector, out var hitInfo2, 10f, layerMask.value) || Physics.Raycast(vector2, vector, out hitInfo2, 10f, layerMask2.value) || Physics.Raycast(vector2, vector, out hitInfo2, 10f, layerMask3.value))
+		else if (Physics.Raycast(rightStart, forward, out var rightHit, 10f, npcMask.value) || Physics.Raycast(rightStart, forward, out rightHit, 10f, playerMask.value) || Physics.Raycast(rightStart, forward, out rightHit, 10f, sideMask.value))
 		{
 			isForwardDirection = true;
-			num = Mathf.Lerp(2000f, 3000f, 1f - hitInfo2.distance / 9f);
-			frontwheel1.brakeTorque = num;
-			frontwheel2.brakeTorque = num;
-			frontwheel3.brakeTorque = num;
-			frontwheel4.brakeTorque = num;
+			brakeTorque = Mathf.Lerp(2000f, 3000f, 1f - rightHit.distance / 9f);
+			frontwheel1.brakeTorque = brakeTorque;
+			frontwheel2.brakeTorque = brakeTorque;
+			frontwheel3.brakeTorque = brakeTorque;
+			frontwheel4.brakeTorque = brakeTorque;
 		}
 		else
 		{
@@ -404,7 +403,7 @@ public class AI_power : MonoBehaviour
 			frontwheel3.brakeTorque = 0f;
 			frontwheel4.brakeTorque = 0f;
 		}
-		if (Physics.Raycast(vector3, vector4 - vector3, out var hitInfo3, 10f, layerMask.value) || Physics.Raycast(vector3, vector4 - vector3, out hitInfo3, 10f, layerMask2.value) || Physics.Raycast(vector3, vector4 - vector3, out hitInfo3, 10f, layerMask3.value))
+		if (Physics.Raycast(leftStart, leftEnd - leftStart, out var leftForwardHit, 10f, npcMask.value) || Physics.Raycast(leftStart, leftEnd - leftStart, out leftForwardHit, 10f, playerMask.value) || Physics.Raycast(leftStart, leftEnd - leftStart, out leftForwardHit, 10f, sideMask.value))
 		{
 			leftForwardDirection = true;
 		}
@@ -412,7 +411,7 @@ public class AI_power : MonoBehaviour
 		{
 			leftForwardDirection = false;
 		}
-		if (Physics.Raycast(vector2, vector5 - vector2, out var hitInfo4, 10f, layerMask.value) || Physics.Raycast(vector2, vector5 - vector2, out hitInfo4, 10f, layerMask2.value) || Physics.Raycast(vector2, vector5 - vector2, out hitInfo4, 10f, layerMask3.value))
+		if (Physics.Raycast(rightStart, rightEnd - rightStart, out var rightForwardHit, 10f, npcMask.value) || Physics.Raycast(rightStart, rightEnd - rightStart, out rightForwardHit, 10f, playerMask.value) || Physics.Raycast(rightStart, rightEnd - rightStart, out rightForwardHit, 10f, sideMask.value))
 		{
 			rightForwardDirection = true;
 		}
@@ -420,7 +419,7 @@ public class AI_power : MonoBehaviour
 		{
 			rightForwardDirection = false;
 		}
-		if (Physics.Raycast(vector9, vector6, out var hitInfo5, 3f))
+		if (Physics.Raycast(leftSideStart, left, out var leftSideHit, 3f))
 		{
 			leftDirection = true;
 		}
@@ -428,7 +427,7 @@ public class AI_power : MonoBehaviour
 		{
 			leftDirection = false;
 		}
-		if (Physics.Raycast(vector8, vector7, out var hitInfo6, 3f))
+		if (Physics.Raycast(rightSideStart, right, out var rightSideHit, 3f))
 		{
 			rightDirection = true;
 		}
@@ -458,22 +457,22 @@ public class AI_power : MonoBehaviour
 
 	private void OnDrawGizmos()
 	{
-		Vector3 vector = base.transform.position + base.transform.TransformDirection(Vector3.right * 0.7f + Vector3.up * 0.7f);
-		Vector3 vector2 = base.transform.position + base.transform.TransformDirection(Vector3.left * 0.7f + Vector3.up * 0.7f);
-		Vector3 vector3 = base.transform.position + base.transform.TransformDirection(Vector3.right * 1.3f + Vector3.up * 0.7f);
-		Vector3 vector4 = base.transform.position + base.transform.TransformDirection(Vector3.left * 1.3f + Vector3.up * 0.7f);
-		Vector3 vector5 = base.transform.position + base.transform.TransformDirection(Vector3.left * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
-		Vector3 vector6 = base.transform.position + base.transform.TransformDirection(Vector3.right * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
+		Vector3 rightStart = transform.position + transform.TransformDirection(Vector3.right * 0.7f + Vector3.up * 0.7f);
+		Vector3 leftStart = transform.position + transform.TransformDirection(Vector3.left * 0.7f + Vector3.up * 0.7f);
+		Vector3 rightSideStart = transform.position + transform.TransformDirection(Vector3.right * 1.3f + Vector3.up * 0.7f);
+		Vector3 leftSideStart = transform.position + transform.TransformDirection(Vector3.left * 1.3f + Vector3.up * 0.7f);
+		Vector3 leftEnd = transform.position + transform.TransformDirection(Vector3.left * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
+		Vector3 rightEnd = transform.position + transform.TransformDirection(Vector3.right * 4f + Vector3.forward * 10f + Vector3.up * 0.7f);
 		Gizmos.color = Color.red;
-		Vector3 vector7 = base.transform.TransformDirection(Vector3.forward) * 10f;
-		Vector3 vector8 = base.transform.TransformDirection(Vector3.left) * 3f;
-		Vector3 vector9 = base.transform.TransformDirection(Vector3.right) * 3f;
-		Gizmos.DrawRay(vector, vector7);
-		Gizmos.DrawRay(vector2, vector7);
-		Gizmos.DrawRay(vector4, vector8);
-		Gizmos.DrawRay(vector3, vector9);
-		Gizmos.DrawLine(vector, vector6);
-		Gizmos.DrawLine(vector2, vector5);
+		Vector3 forward = transform.TransformDirection(Vector3.forward) * 10f;
+		Vector3 left = transform.TransformDirection(Vector3.left) * 3f;
+		Vector3 right = transform.TransformDirection(Vector3.right) * 3f;
+		Gizmos.DrawRay(rightStart, forward);
+		Gizmos.DrawRay(leftStart, forward);
+		Gizmos.DrawRay(leftSideStart, left);
+		Gizmos.DrawRay(rightSideStart, right);
+		Gizmos.DrawLine(rightStart, rightEnd);
+		Gizmos.DrawLine(leftStart, leftEnd);
 	}
 
 	private int brakeStart()
@@ -483,7 +482,7 @@ public class AI_power : MonoBehaviour
 
 	private void setupCar()
 	{
-		base.gameObject.GetComponent<selfAttribute>().mingCi = mingci;
+		gameObject.GetComponent<selfAttribute>().mingCi = mingci;
 		for (int i = 0; i < gameCirle; i++)
 		{
 			Debug.Log(gameCirle);
@@ -497,37 +496,37 @@ public class AI_power : MonoBehaviour
 		case 0:
 			break;
 		case 1:
-			base.gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints";
-			base.gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint_";
+			gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints";
+			gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint_";
 			break;
 		case 2:
-			base.gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints1";
-			base.gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint1_";
+			gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints1";
+			gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint1_";
 			break;
 		case 3:
-			base.gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints2";
-			base.gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint2_";
+			gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints2";
+			gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint2_";
 			break;
 		case 4:
-			base.gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints3";
-			base.gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint3_";
+			gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints3";
+			gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint3_";
 			break;
 		case 5:
-			base.gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints4";
-			base.gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint4_";
+			gameObject.GetComponent<AIWaypointEditor>().folderName = "Waypoints4";
+			gameObject.GetComponent<AIWaypointEditor>().preName = "Waypoint4_";
 			break;
 		}
 	}
 
 	private void Mass2down()
 	{
-		js = default(JointSpring);
-		js.spring = 9500f + 15000f * ((float)currentspeed / (float)Max_speed);
+		js = new JointSpring();
+		js.spring = 9500f + 15000f * ((float)currentspeed / Max_speed);
 		js.damper = 500f;
-		base.rigidbody.AddForceAtPosition(Vector3.down * (base.rigidbody.mass * ((float)currentspeed / (float)Max_speed)), frontwheel1.transform.position);
-		base.rigidbody.AddForceAtPosition(Vector3.down * (base.rigidbody.mass * ((float)currentspeed / (float)Max_speed)), frontwheel2.transform.position);
-		base.rigidbody.AddForceAtPosition(Vector3.down * (base.rigidbody.mass * ((float)currentspeed / (float)Max_speed)), frontwheel3.transform.position);
-		base.rigidbody.AddForceAtPosition(Vector3.down * (base.rigidbody.mass * ((float)currentspeed / (float)Max_speed)), frontwheel4.transform.position);
+		rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / Max_speed)), frontwheel1.transform.position);
+		rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / Max_speed)), frontwheel2.transform.position);
+		rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / Max_speed)), frontwheel3.transform.position);
+		rigidbody.AddForceAtPosition(Vector3.down * (rigidbody.mass * ((float)currentspeed / Max_speed)), frontwheel4.transform.position);
 		frontwheel1.suspensionSpring = js;
 		frontwheel2.suspensionSpring = js;
 		frontwheel3.suspensionSpring = js;
@@ -536,26 +535,26 @@ public class AI_power : MonoBehaviour
 
 	private void rayWall()
 	{
-		LayerMask layerMask = 1 << LayerMask.NameToLayer("colliderside");
-		Vector3 vector = base.transform.position + base.transform.TransformDirection(Vector3.up * 0.7f);
-		Vector3 vector2 = base.transform.InverseTransformDirection(Vector3.left);
-		Vector3 vector3 = base.transform.InverseTransformDirection(Vector3.right);
-		if (Physics.Raycast(vector, vector2, out var hitInfo, 6f, layerMask.value))
+		LayerMask sideMask = 1 << LayerMask.NameToLayer("colliderside");
+		Vector3 origin = transform.position + transform.TransformDirection(Vector3.up * 0.7f);
+		Vector3 left = transform.InverseTransformDirection(Vector3.left);
+		Vector3 right = transform.InverseTransformDirection(Vector3.right);
+		if (Physics.Raycast(origin, left, out var leftHit, 6f, sideMask.value))
 		{
-			if (hitInfo.distance <= 5f)
+			if (leftHit.distance <= 5f)
 			{
-				AnglechangeValue = Mathf.Lerp(2.5f, 10f, 1f - hitInfo.distance / 5f);
+				AnglechangeValue = Mathf.Lerp(2.5f, 10f, 1f - leftHit.distance / 5f);
 			}
 			else
 			{
 				AnglechangeValue = 2.5f;
 			}
 		}
-		else if (Physics.Raycast(vector, vector3, out var hitInfo2, 6f, layerMask.value))
+		else if (Physics.Raycast(origin, right, out var rightHit, 6f, sideMask.value))
 		{
-			if (hitInfo2.distance <= 5f)
+			if (rightHit.distance <= 5f)
 			{
-				AnglechangeValue = Mathf.Lerp(2.5f, 10f, 1f - hitInfo2.distance / 5f);
+				AnglechangeValue = Mathf.Lerp(2.5f, 10f, 1f - rightHit.distance / 5f);
 			}
 			else
 			{

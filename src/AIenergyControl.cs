@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class AIenergyControl : MonoBehaviour
@@ -56,11 +55,11 @@ public class AIenergyControl : MonoBehaviour
 		energy_first = false;
 		energy_second = false;
 		blueParticleSystem = new ParticleSystem[2];
-		selfAtt = base.gameObject.GetComponent<selfAttribute>();
-		ap = base.gameObject.GetComponent<AI_power>();
+		selfAtt = gameObject.GetComponent<selfAttribute>();
+		ap = gameObject.GetComponent<AI_power>();
 		beforeMingci = selfAtt.mingCi;
-		energy_Value = energyNum * (float)initial_danqi_Value / 100f;
-		blueParticleSystem = base.gameObject.GetComponentsInChildren<ParticleSystem>();
+		energy_Value = energyNum * initial_danqi_Value / 100f;
+		blueParticleSystem = gameObject.GetComponentsInChildren<ParticleSystem>();
 	}
 
 	private void FixedUpdate()
@@ -137,7 +136,7 @@ public class AIenergyControl : MonoBehaviour
 
 	private void startSpeedUP()
 	{
-		if (!(energy_Value < 30f) && !energy_first && !energy_second)
+		if (energy_Value >= 30f && !energy_first && !energy_second)
 		{
 			energy_first = true;
 		}
@@ -152,7 +151,7 @@ public class AIenergyControl : MonoBehaviour
 			{
 				energy_Value = energyNum;
 			}
-			UnityEngine.Object.Destroy(other.collider.gameObject);
+			Destroy(other.collider.gameObject);
 		}
 		if (other.collider.tag == "energy_Blue")
 		{
@@ -161,7 +160,7 @@ public class AIenergyControl : MonoBehaviour
 			{
 				energy_Value = energyNum;
 			}
-			UnityEngine.Object.Destroy(other.collider.gameObject);
+			Destroy(other.collider.gameObject);
 		}
 		if (other.collider.tag == "jiasudai")
 		{
