@@ -190,16 +190,7 @@ public class PowerEngine : MonoBehaviour {
 		// world origin is not measured. The distance is straight-line, not path length.
 		if (_startDriftpos!=Vector3.zero&&PowerEngine.isDrifting) {
 		
-			var _ss=Vector3.Distance(_startDriftpos, transform.position);
-			if (_ss<Vector3.Distance(_startDriftpos,transform.position)) {
-			
-				driftdistance=Vector3.Distance(_startDriftpos, transform.position);
-
-
-			}else {
-			
-				driftdistance=_ss;
-			}
+			driftdistance=Vector3.Distance(_startDriftpos, transform.position);
 
 		}
 
@@ -337,9 +328,8 @@ public class PowerEngine : MonoBehaviour {
 	{
 			Mass2down();
 			ShiftGear();
-		t1 = Maxspeed * -ac.Evaluate((float)currentspeed / (float)Maxspeed);
+		t1 = Maxspeed * -ac.Evaluate((float)currentspeed / Maxspeed);
 
-		float acceleration = Mathf.Lerp(-_accelerateScale, 0, ac.Evaluate((float)currentspeed / (float)Maxspeed)); 
 			for (int i = 0; i < 2; ++i)
 			{
 				Wheel_Front[i].motorTorque = EngineTorgue;
@@ -363,7 +353,7 @@ public class PowerEngine : MonoBehaviour {
 				EngineTorgue = GearRatio[0]+_speedupScale;
 			
 		}else
-			EngineTorgue=Mathf.SmoothStep(GearRatio[0]+_speedupScale,80+_speedupScale,ac.Evaluate((float)currentspeed / (float)Maxspeed));
+			EngineTorgue=Mathf.SmoothStep(GearRatio[0]+_speedupScale,80+_speedupScale,ac.Evaluate((float)currentspeed / Maxspeed));
 
 
 	}
@@ -436,14 +426,11 @@ public class PowerEngine : MonoBehaviour {
 	
 	void UpdateFriction(float key_AD, float key_WS)
 	{
-		var n_isdrift=true;
 		BrakeOrDrift(key_AD);
 
 		Vector3 _localvelocity=transform.InverseTransformDirection(rigidbody.velocity);
-		float _loclevelocity_x=_localvelocity.x;
-		Vector3 _localvelocity2=transform.InverseTransformDirection(rigidbody.velocity);
-		// The same lateral speed multiplied by itself gives its square; 10 m/s yields 100.
-		float localVelocity_x = Mathf.Abs(_loclevelocity_x * _localvelocity2.x);
+		// Lateral speed squared; 10 m/s yields 100.
+		float lateralSpeedSquared = Mathf.Abs(_localvelocity.x * _localvelocity.x);
 
 
 
@@ -452,15 +439,14 @@ public class PowerEngine : MonoBehaviour {
 				wfc.stiffness = 1.0f;
 
 		// isDrifting is static and shared by all instances.
-		bool isdrifting=isDrifting;
-		if (!isdrifting)
+		if (!isDrifting)
 		{
 			drifttime = 0;
 			if (_currentsteer != 0)
 				_currentsteer = 0;
 			
 			// For example, tilt limits 9 and 2 at half speed give 5.5.
-			_steerAngle = Mathf.Lerp(_steer_max, _steer_min, (float)currentspeed / (float)Maxspeed);
+			_steerAngle = Mathf.Lerp(_steer_max, _steer_min, (float)currentspeed / Maxspeed);
 			wfc.extremumValue = wheel_extremum;
 			wfc.asymptoteValue = wheel_asymptote;
 			for (int i = 0; i < 2; ++i)
@@ -471,7 +457,7 @@ public class PowerEngine : MonoBehaviour {
 				Wheel_Front[i].forwardFriction = wfc;
 			}
 		}
-		else if (isdrifting==n_isdrift)
+		else
 		{
 			drifttime += Time.deltaTime;
 			
@@ -485,13 +471,13 @@ public class PowerEngine : MonoBehaviour {
 			
 			// Side grip drops with lateral speed squared. At 100 the extremum is 300-100=200, and
 			// the asymptote 150-100=50 sits at its floor.
-			wfc.extremumValue = Mathf.Clamp(wheel_extremum - localVelocity_x, wheel_Min_extremum, wheel_extremum);
-			wfc.asymptoteValue = Mathf.Clamp(wheel_asymptote - localVelocity_x, wheel_Min_asymptote, wheel_asymptote);
+			wfc.extremumValue = Mathf.Clamp(wheel_extremum - lateralSpeedSquared, wheel_Min_extremum, wheel_extremum);
+			wfc.asymptoteValue = Mathf.Clamp(wheel_asymptote - lateralSpeedSquared, wheel_Min_asymptote, wheel_asymptote);
 			
 			// Forward grip is floored at 800/400, so with the defaults lateral speed changes it
 			// only above 500.
-			wfc_test.extremumValue = Mathf.Clamp(wheel_extremum + localVelocity_x, 800, 1200);
-			wfc_test.asymptoteValue = Mathf.Clamp(wheel_asymptote + localVelocity_x, 400, 800);
+			wfc_test.extremumValue = Mathf.Clamp(wheel_extremum + lateralSpeedSquared, 800, 1200);
+			wfc_test.asymptoteValue = Mathf.Clamp(wheel_asymptote + lateralSpeedSquared, 400, 800);
 			
 			for (int i = 0; i < 2; ++i)
 			{
@@ -564,7 +550,7 @@ public class PowerEngine : MonoBehaviour {
 	
 	void SpaceWorld_Ydown_Power()
 	{
-		rigidbody.AddForce(Vector3.down * rigidbody.mass * ((float)currentspeed / (float)Maxspeed), ForceMode.Force);
+		rigidbody.AddForce(Vector3.down * rigidbody.mass * ((float)currentspeed / Maxspeed), ForceMode.Force);
 		
 		
 	}
@@ -710,15 +696,15 @@ public class PowerEngine : MonoBehaviour {
 
 		js = new JointSpring ();
 		// Stiffness rises from 9500 at standstill to 19000 at Maxspeed; half speed gives 14250.
-		js.spring = 9500 + 9500 * ((float)currentspeed / (float)Maxspeed);
+		js.spring = 9500 + 9500 * ((float)currentspeed / Maxspeed);
 		js.damper = 500;
 
 		for (int i = 0; i < Wheel_Front.Length; i++)
 		{
 			// Total downforce over four wheels is 4·mass·speed fraction, for example 2·mass at
 			// half speed.
-			rigidbody.AddForceAtPosition(Vector3.down *(rigidbody.mass*((float)currentspeed /(float)Maxspeed)),Wheel_Front[i].transform.position);
-			rigidbody.AddForceAtPosition(Vector3.down *(rigidbody.mass*((float)currentspeed /(float)Maxspeed)),Wheel_Near[i].transform.position);
+			rigidbody.AddForceAtPosition(Vector3.down *(rigidbody.mass*((float)currentspeed / Maxspeed)),Wheel_Front[i].transform.position);
+			rigidbody.AddForceAtPosition(Vector3.down *(rigidbody.mass*((float)currentspeed / Maxspeed)),Wheel_Near[i].transform.position);
 
 			Wheel_Front[i].suspensionSpring=js;
 			Wheel_Near[i].suspensionSpring = js;
@@ -752,7 +738,7 @@ public class PowerEngine : MonoBehaviour {
 	/// <param name="_rpm">_rpm.</param>
 	float Carspeed2KM(float _r, float _rpm){
 	
-		return 6.2831855f * _r * _rpm / 1000.0f * 60.0f;
+		return Mathf.PI * 2f * _r * _rpm / 1000.0f * 60.0f;
 
 	}
 
