@@ -88,25 +88,25 @@ public class NGUI_ButtonClick : MonoBehaviour
 		public void Model_Speed ()
 		{
 				
-				((gameMode)gm.GetComponent ("gameMode")).readXml (1);
+				gm.readXml (1);
 		}
 
 		public void Model_Time ()
 		{
 				
-				((gameMode)gm.GetComponent ("gameMode")).readXml (2);
+				gm.readXml (2);
 		}
 	
 		public void Model_WeedOut ()
 		{
 				
-				((gameMode)gm.GetComponent ("gameMode")).readXml (3);
+				gm.readXml (3);
 		}
 
 		public void Model_Shift ()
 		{
 				
-				((gameMode)gm.GetComponent ("gameMode")).readXml (4);
+				gm.readXml (4);
 		}
 	
 		public void Start_Racing ()

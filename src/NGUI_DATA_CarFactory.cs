@@ -85,8 +85,8 @@ public class NGUI_DATA_CarFactory : MonoBehaviour {
 			break;
 		}
 		//获得车的级别并显示
-		int num = saveData.getInstance().getCarShowLevel(currentCarId);
-		switch(num)
+		int showLevel = saveData.getInstance().getCarShowLevel(currentCarId);
+		switch(showLevel)
 		{
 		case 1:
 			m_carLevel.spriteName = "nadu_D";

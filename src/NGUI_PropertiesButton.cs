@@ -60,8 +60,8 @@ public class NGUI_PropertiesButton : MonoBehaviour {
 
         Debug.Log("roadNumber----------->"+ roadNumber);
 
-        //得到的是哪个子关卡
-        int smallLevelNumber = saveData.getInstance(). getRoadMode().GetLength(1);
+        //子关卡的个数
+        int smallLevelCount = saveData.getInstance(). getRoadMode().GetLength(1);
        
         string[] smallBtnSprites = {
 
@@ -74,11 +74,11 @@ public class NGUI_PropertiesButton : MonoBehaviour {
 
         string levelEvaluated = string.Empty;
 
-         small_Modes = new int[smallLevelNumber];
+         small_Modes = new int[smallLevelCount];
 
-        string[] smallLevelModes = new string[smallLevelNumber];
+        string[] smallLevelModes = new string[smallLevelCount];
 
-        GameObject[] smallEllipse = new GameObject[smallLevelNumber];
+        GameObject[] smallEllipse = new GameObject[smallLevelCount];
 
         smallEllipse[0] = GameObject.Find("Level-1");
         smallEllipse[1] = GameObject.Find("Level-2");
@@ -88,7 +88,7 @@ public class NGUI_PropertiesButton : MonoBehaviour {
         //背景图片是大关卡是哪个
         BigLevelTransmit();
 
-        for (int i = 0; i < smallLevelNumber;i++) {
+        for (int i = 0; i < smallLevelCount;i++) {
 
             small_Modes[i] = saveData.getInstance(). getRoadMode()[roadNumber - 1, i];
 
@@ -190,8 +190,6 @@ public class NGUI_PropertiesButton : MonoBehaviour {
 
         //根据选择的赛车 拿到对应的值
         int selectCarNumber = saveData.getInstance().getSelectCarID();
-
-        float[] carValue = saveData.getInstance().getCarValue(selectCarNumber);
 
         saveData.getInstance().setApplyCar(selectCarNumber);
 
