@@ -25,7 +25,7 @@ public class MenuTests {
 		Play.Do("click " + map, "frames 26", "click " + level, "frames 26");
 	}
 
-	// ---- 1 hall
+	// ---- hall
 
 	[Fact]
 	public void HallShowsNameGoldAndTurnsStandToSelectedCar () {
@@ -38,7 +38,7 @@ public class MenuTests {
 		AssertYaw(120, "CarSet");
 	}
 
-	// ---- 2 settings
+	// ---- settings
 
 	[Fact]
 	public void SettingsAreSavedAndShownAgain () {
@@ -69,7 +69,7 @@ public class MenuTests {
 		Assert.False(On("Toggle-Gravity"));
 	}
 
-	// ---- 3 car stand
+	// ---- car stand
 
 	[Fact]
 	public void NextCarTurnsStandAndSelectsAndAppliesTheNextCar () {
@@ -127,7 +127,7 @@ public class MenuTests {
 		Assert.Equal(2, Save.getSelectCarID());
 	}
 
-	// ---- 4 car factory
+	// ---- car factory
 
 	[Fact]
 	public void FactoryShowsCarAndUpgradeSpendsGold () {
@@ -229,7 +229,7 @@ public class MenuTests {
 		Assert.Null(Find("Button-Take In"));
 	}
 
-	// ---- 5 props
+	// ---- props
 
 	[Fact]
 	public void PropsAreBoughtAndTheNextRaceUsesAndClearsThem () {
@@ -272,7 +272,7 @@ public class MenuTests {
 		Assert.True(Play.Get<TweenAlpha>("Label-NotEnoughMoney").enabled);
 	}
 
-	// ---- 6 big map
+	// ---- big map
 
 	[Fact]
 	public void MapShowsOpenMapsAndAnnouncesANewOne () {
@@ -326,7 +326,7 @@ public class MenuTests {
 		Assert.Equal(new[] { "RedCircleAni2", "RedCircleAni" }, map.FindChild("RedCircleAni").GetComponent<Animation>().played);
 	}
 
-	// ---- 7 levels
+	// ---- levels
 
 	[Fact]
 	public void LevelChosenOnTheMapIsReadAndShownInMissionInfo () {
@@ -360,7 +360,7 @@ public class MenuTests {
 		Assert.Equal(1, gameMode.game_Mode_num);
 	}
 
-	// ---- 8 back
+	// ---- back
 
 	[Fact]
 	public void BackStepsFromMissionInfoToSmallLevelsToTheHall () {
@@ -417,7 +417,7 @@ public class MenuTests {
 		Assert.Equal(0f, Play.Get<UIWidget>("Panel-Hall").alpha);
 	}
 
-	// ---- 9 screens
+	// ---- screens
 
 	[Fact]
 	public void ScreensLeadFromCoverThroughMissionAndFactoryToTheRace () {
@@ -457,7 +457,7 @@ public class MenuTests {
 		Assert.False(Save.getIsBuyTwoGolds());
 	}
 
-	// ---- 10 ads and rating
+	// ---- ads and rating
 
 	[Fact]
 	public void AdsAndRatingOnlyLogTheirNamesOffAndroid () {
@@ -477,7 +477,7 @@ public class MenuTests {
 			Assert.DoesNotContain(bridge, log);
 	}
 
-	// ---- 21 to 24 tools
+	// ---- tools
 
 	[Fact]
 	public void GuiOkReadsTheLevelIdAndSetsButtonControl () {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The race (scene playGame), jobs 11 to 20, then the rules the race rests on, by part.
+// The race (scene playGame): a test for each of its parts, then the rules the race rests on, by part.
 public class RaceTests {
 
 	static string Text (string name) { return Play.Get<UILabel>(name).text; }
@@ -16,7 +16,7 @@ public class RaceTests {
 
 	static bool Shown (string name) { return GameObject.Find(name) != null; }
 
-	// ---- jobs ----
+	// ---- the race, part by part ----
 
 	[Fact]
 	public void CountdownFadesTheMaskShowsThreeTwoOneGoAndStartsTheRaceAfterElevenSeconds () {
