@@ -106,10 +106,10 @@ public class audiocontrol : MonoBehaviour {
 			// because Find returns null.
 			if(gameMode.getInstance().isGameOver||Time.timeScale==0)
 			{
-				GameObject[] a = GameObject.FindGameObjectsWithTag("musiceffect");
-				foreach(GameObject vv in a)
+				GameObject[] effects = GameObject.FindGameObjectsWithTag("musiceffect");
+				foreach(GameObject effect in effects)
 				{
-					DestroyImmediate(vv);
+					DestroyImmediate(effect);
 				}
 			}
 			else
@@ -132,8 +132,8 @@ public class audiocontrol : MonoBehaviour {
 		}
 		else
 		{
-			AudioSource test = GameObject.Find("bmg_meun(Clone)").GetComponent<AudioSource>();
-			test.volume = saveData.getInstance().getSoundVolume();
+			AudioSource source = GameObject.Find("bmg_meun(Clone)").GetComponent<AudioSource>();
+			source.volume = saveData.getInstance().getSoundVolume();
 		}
 	}
 	
@@ -148,12 +148,12 @@ public class audiocontrol : MonoBehaviour {
 		}
 		else
 		{
-			AudioSource test = GameObject.Find("Engine_march(Clone)").GetComponent<AudioSource>();
+			AudioSource source = GameObject.Find("Engine_march(Clone)").GetComponent<AudioSource>();
 			// Volume rises with speed and is full at half of _Maxspeed, because SmoothStep clamps
 			// the ratio. With _Maxspeed 200 and speed 50 the ratio is 0.5, which gives half the
 			// saved volume.
-			test.volume = Mathf.SmoothStep(0,saveData.getInstance().getSoundVolume(), PowerEngine.getInstance().currentspeed / (PowerEngine._Maxspeed / 2f));
-			test.loop = true;
+			source.volume = Mathf.SmoothStep(0,saveData.getInstance().getSoundVolume(), PowerEngine.getInstance().currentspeed / (PowerEngine._Maxspeed / 2f));
+			source.loop = true;
 		}
 	}
 	
@@ -168,15 +168,15 @@ public class audiocontrol : MonoBehaviour {
 			}
 			else
 			{
-				AudioSource test = GameObject.Find("tire_brake_concrete(Clone)").GetComponent<AudioSource>();
-				test.volume = saveData.getInstance().getSoundVolume();
-				test.loop = true;
+				AudioSource source = GameObject.Find("tire_brake_concrete(Clone)").GetComponent<AudioSource>();
+				source.volume = saveData.getInstance().getSoundVolume();
+				source.loop = true;
 			}
 		}
 		else
 		{
-			GameObject a = GameObject.Find("tire_brake_concrete(Clone)");
-			DestroyImmediate(a);
+			GameObject sound = GameObject.Find("tire_brake_concrete(Clone)");
+			DestroyImmediate(sound);
 		}
 	}
 	
@@ -191,15 +191,15 @@ public class audiocontrol : MonoBehaviour {
 			}
 			else
 			{
-				AudioSource test = GameObject.Find("speed_Danqi(Clone)").GetComponent<AudioSource>();
-				test.volume = saveData.getInstance().getSoundVolume();
-				test.loop = false;
+				AudioSource source = GameObject.Find("speed_Danqi(Clone)").GetComponent<AudioSource>();
+				source.volume = saveData.getInstance().getSoundVolume();
+				source.loop = false;
 			}
 		}
 		else
 		{
-			GameObject a = GameObject.Find("speed_Danqi(Clone)");
-			DestroyImmediate(a);
+			GameObject sound = GameObject.Find("speed_Danqi(Clone)");
+			DestroyImmediate(sound);
 		}
 	}
 	
@@ -214,15 +214,15 @@ public class audiocontrol : MonoBehaviour {
 			}
 			else
 			{
-				AudioSource test = GameObject.Find("crash_impact(Clone)").GetComponent<AudioSource>();
-				test.volume = saveData.getInstance().getSoundVolume();
-				test.loop = false;
+				AudioSource source = GameObject.Find("crash_impact(Clone)").GetComponent<AudioSource>();
+				source.volume = saveData.getInstance().getSoundVolume();
+				source.loop = false;
 			}
 		}
 		else
 		{
-			GameObject a = GameObject.Find("crash_impact(Clone)");
-			DestroyImmediate(a);
+			GameObject sound = GameObject.Find("crash_impact(Clone)");
+			DestroyImmediate(sound);
 		}
 	}
 
@@ -242,9 +242,9 @@ public class audiocontrol : MonoBehaviour {
             if (GameObject.Find("countdown_3(Clone)") == null)
             {
                 Object channel = Resources.Load("countdown_3");
-                AudioSource test = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
-                test.volume = saveData.getInstance().getSoundVolume();
-                test.loop = false;
+                AudioSource source = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
+                source.volume = saveData.getInstance().getSoundVolume();
+                source.loop = false;
             }
         }
         else if (_time >= 7f && _time < 9f)
@@ -252,9 +252,9 @@ public class audiocontrol : MonoBehaviour {
             if (GameObject.Find("countdown_2(Clone)") == null)
             {
                 Object channel = Resources.Load("countdown_2");
-                AudioSource test = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
-                test.volume = saveData.getInstance().getSoundVolume();
-                test.loop = false;
+                AudioSource source = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
+                source.volume = saveData.getInstance().getSoundVolume();
+                source.loop = false;
             }
         }
         else if (_time >= 9f && _time < 11f)
@@ -262,9 +262,9 @@ public class audiocontrol : MonoBehaviour {
             if (GameObject.Find("countdown_1(Clone)") == null)
             {
                 Object channel = Resources.Load("countdown_1");
-                AudioSource test = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
-                test.volume = saveData.getInstance().getSoundVolume();
-                test.loop = false;
+                AudioSource source = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
+                source.volume = saveData.getInstance().getSoundVolume();
+                source.loop = false;
             }
         }
         else if (_time >= 11f && _time < 13f)
@@ -272,9 +272,9 @@ public class audiocontrol : MonoBehaviour {
             if (GameObject.Find("countdown_go(Clone)") == null)
             {
                 Object channel = Resources.Load("countdown_go");
-                AudioSource test = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
-                test.volume = saveData.getInstance().getSoundVolume();
-                test.loop = false;
+                AudioSource source = (Instantiate(channel) as GameObject).GetComponent<AudioSource>();
+                source.volume = saveData.getInstance().getSoundVolume();
+                source.loop = false;
             }
         }
     }

@@ -238,8 +238,8 @@ public class selfAttribute : MonoBehaviour {
     void point()
     {
         nextpoints.Clear();
-        GameObject[] target1 = GameObject.FindGameObjectsWithTag("jiedian");
-        foreach (GameObject i in target1)
+        GameObject[] checkpoints = GameObject.FindGameObjectsWithTag("jiedian");
+        foreach (GameObject i in checkpoints)
         {
             nextpoints.Add(i);
         }
@@ -254,9 +254,9 @@ public class selfAttribute : MonoBehaviour {
         if (this.transform.tag != "AI")
         {
             npcTarget.Clear();
-            GameObject[] target1 = GameObject.FindGameObjectsWithTag("AI");
+            GameObject[] aiCars = GameObject.FindGameObjectsWithTag("AI");
 
-            foreach (GameObject i in target1)
+            foreach (GameObject i in aiCars)
             {
                 npcTarget.Add(i);
             }
@@ -264,10 +264,10 @@ public class selfAttribute : MonoBehaviour {
         else
         {
             npcTarget.Clear();
-            GameObject[] target1 = GameObject.FindGameObjectsWithTag("AI");
-            GameObject target2 = GameObject.FindGameObjectWithTag("Player");
+            GameObject[] aiCars = GameObject.FindGameObjectsWithTag("AI");
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
 
-            foreach (GameObject i in target1)
+            foreach (GameObject i in aiCars)
             {
                 selfAttribute selfR = (selfAttribute)i.GetComponent("selfAttribute");
                 if (selfR.mingCi != this.mingCi)
@@ -276,8 +276,8 @@ public class selfAttribute : MonoBehaviour {
                 }
 
             }
-            if (target2 != null)
-                npcTarget.Add(target2);
+            if (player != null)
+                npcTarget.Add(player);
         }
     }
     void wallCD()
